@@ -166,7 +166,7 @@ namespace telrero
                         bInicio.CodigoSincronizacion = Entidad2[2];
                         bInicio.CuitEmpresa = Entidad2[3];
 
-                        if (bInicio.IdEmpresa.Equals("0") | bInicio.IdCelular.Equals("0"))
+                        if (bInicio.IdEmpresa.Equals(0) | bInicio.IdCelular.Equals(0))
                         {
                             try
                             {

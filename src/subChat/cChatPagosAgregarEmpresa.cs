@@ -7,7 +7,6 @@ using System.Linq;
 using MySql.Data.MySqlClient;
 using Android.Content.PM;
 using AndroidX.AppCompat.App;
-using Mensajeria;
 using Android.Content;
 
 namespace telrero.subChat

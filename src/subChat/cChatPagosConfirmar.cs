@@ -5,7 +5,6 @@ using Android.Widget;
 using Android.Content;
 using Android.Content.PM;
 using AndroidX.AppCompat.App;
-using Mensajeria;
 
 namespace telrero.subChat
 {

@@ -11,8 +11,6 @@ using AndroidX.AppCompat.App;
 using Android.Runtime;
 using Android.Content.PM;
 using SQLite;
-using ZXing;
-using ZXing.Mobile;
 
 using Syncfusion.Drawing;
 using Syncfusion.Pdf.Graphics;
@@ -20,22 +18,14 @@ using Syncfusion.Pdf;
 using Java.IO;
 using Environment = System.Environment;
 using System.Net.Mail;
-using telrero.InputOutput;
 using System.IO;
-using Org.XmlPull.Parser;
-using Android.Preferences;
 
-using Android.Media;
 using Android.Net;
 using Android.Webkit;
-using Java.Util;
 using System.Threading;
-using Android.Views.Animations;
-using Android.Speech;
 using Uri = Android.Net.Uri;
 using System.Timers;
 using Plugin.Geolocator;
-using telrero.Adapter;
 using telrero.Clases;
 
 namespace telrero.subFactura
@@ -908,9 +898,8 @@ namespace telrero.subFactura
                     cmd.Parameters.AddWithValue("@Latitud", latitude.ToString());
                     cmd.Parameters.AddWithValue("@Longitud", longitude.ToString());
                     cmd.Parameters.AddWithValue("@Direccion", bInicio.aCliente.sDireccion ?? "");
-                    // The date is sent month first, unlike the day-first format used for local
-                    // pending orders.
-                    cmd.Parameters.AddWithValue("@Fecha", DateTime.Now.ToString("MM/dd/yyyy"));
+                    // The office server reads dates day first, as the local pending orders keep them.
+                    cmd.Parameters.AddWithValue("@Fecha", DateTime.Now.ToString("dd/MM/yyyy"));
                     cmd.Parameters.AddWithValue("@Hora", DateTime.Now.ToString("HH:mm:ss"));
                     cmd.ExecuteNonQuery();
 

@@ -4,12 +4,10 @@ using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
-using Android.Text.Util;
 using Android.Views;
 using Android.Widget;
 using System.Collections.Generic;
 using System.Linq;
-using AndroidX.Core.Graphics.Drawable;
 using System.Data;
 using System.Data.SqlClient;
 

@@ -1,0 +1,8 @@
+namespace telrero
+{
+    class Config
+    {
+        //Carpeta personal de la app en el celular, donde vive la base local
+        public string DiretorioDB => System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+    }
+}
