@@ -51,8 +51,12 @@ namespace Anfitrion
             tostadasDichas = intencionesDichas = 0;
 
             string carpeta = Path.GetFullPath(Ajuste("TELRERO_TELEFONO", Path.Combine("datos", "telefono")));
-            Directory.CreateDirectory(carpeta);
+            // The app's personal folder is .NET's documents folder, which XDG's user-dirs.dirs names.
+            string xdg = Path.Combine(carpeta, ".config");
+            Directory.CreateDirectory(xdg);
+            File.WriteAllText(Path.Combine(xdg, "user-dirs.dirs"), "XDG_DOCUMENTS_DIR=\"" + carpeta + "\"\n");
             Environment.SetEnvironmentVariable("HOME", carpeta);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", xdg);
             CultureInfo idioma = new CultureInfo(Ajuste("TELRERO_IDIOMA", "es-AR"));
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = idioma;
             CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = idioma;
