@@ -54,6 +54,8 @@ namespace telrero.Tests
             bInicio.aCliente = new Cliente();
             bInicio.ConexionObdaRoSin = Mysql + ";database=ObdaRoSin";
             bEscritorio.servicio.Url = Environment.GetEnvironmentVariable("TELRERO_WS");
+            bInicio.IpServidor = bInicio.IpPublica = "-";
+            Variables.ConexioLocalActiva = true;
             Variables.NombreServidor = Variables.UsuarioActual = Variables.ContraseñaActual = Variables.ObservacionPedido = "";
             Variables.AccesoTotal = Variables.AgregarArticulos = Variables.ModificarArticulos = Variables.ModificarCtasCtes = false;
             LoginUsuario.ConexionLocal = true;
