@@ -50,6 +50,8 @@ namespace telrero.Tests
             bInicio.LogueLocal = true;
             bInicio.IdCelular = bInicio.IdEmpresa = bInicio.IdUsuario = bInicio.ActualizacionId = 0;
             bInicio.CodigoSincronizacion = bInicio.CuitEmpresa = bInicio.Usuario = bInicio.ContaseñaUsuario = "";
+            // La última actualización de precios leída vive lo que vive el proceso.
+            typeof(bEscritorio).GetField("UltimaActualizacionbd", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
             bInicio.aArticulos.Clear();
             bInicio.aCliente = new Cliente();
             bInicio.ConexionObdaRoSin = Mysql + ";database=ObdaRoSin";
