@@ -82,6 +82,24 @@ namespace telrero.Tests
         }
 
         [Fact]
+        public void ElComprobanteDelPagoSeDescargaYSeMuestra()
+        {
+            string comprobantes = System.IO.Path.Combine(carpeta, "comprobantes");
+            System.Environment.SetEnvironmentVariable("TELRERO_COMPROBANTES", comprobantes);
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(comprobantes, "3"));
+            byte[] imagen = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0 };
+            System.IO.File.WriteAllBytes(System.IO.Path.Combine(comprobantes, "3", "pago.png"), imagen);
+            cChatPagos.sIdEmpresa = "3";
+            cChatPagos.sNombreArchivo = "pago.png";
+            Abrir<cChatPagosComprobantes>();
+            Assert.Equal(imagen, Vista<ImageView>("img_view").Mapa.Datos);
+
+            cChatPagos.sNombreArchivo = "otro.png";
+            Abrir<cChatPagosComprobantes>();
+            Assert.Null(Vista<ImageView>("img_view").Mapa);
+        }
+
+        [Fact]
         public void ElEscritorioDeAdministracionCuentaLosClientesPorSuUltimoPago()
         {
             EnMysql("CsAdmin", "INSERT INTO botones (cliente, linkpago, importe) VALUES ('1', '-', 1), ('2', '-', 1), ('3', '-', 1), ('4', '-', 1)");

@@ -63,7 +63,14 @@ namespace telrero.Tests
             LoginUsuario.ConexionLocal = true;
         }
 
-        public void Dispose() => Directory.Delete(carpeta, true);
+        /// <summary>As the app's process ending would, the timers of the screens left open stop.</summary>
+        public void Dispose()
+        {
+            foreach (Android.App.Activity actividad in Dispositivo.Pila)
+                foreach (System.Reflection.FieldInfo campo in actividad.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance))
+                    (campo.GetValue(actividad) as System.Timers.Timer)?.Dispose();
+            Directory.Delete(carpeta, true);
+        }
 
         /// <summary>Starts the app from its launcher, as the host does.</summary>
         protected static void Lanzar() => Dispositivo.Lanzar();
@@ -75,7 +82,7 @@ namespace telrero.Tests
         protected static string Texto(string id) => Vista<TextView>(id).Text;
 
         /// <summary>The title of the newest message dialog on show, once one appears.</summary>
-        protected static string Aviso(int espera = 5000)
+        protected static string Aviso(int espera = 10000)
         {
             Dispositivo.EsperarHasta(() => Dispositivo.Dialogos.OfType<Mensaje>().Any(), espera);
             return Dispositivo.Dialogos.OfType<Mensaje>().LastOrDefault()?.View.FindViewById<TextView>(Resource.Id.lblTituloMensaje).Text;

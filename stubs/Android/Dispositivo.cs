@@ -2,13 +2,15 @@
 // It keeps the activity stack, inflates the app's layout XML, shows dialogs, records toasts, pickers
 // and chooser intents, runs posted work on its UI thread (the thread that switched it on) and
 // answers a person's commands. Settings: TELRERO_TELEFONO (the phone's personal folder),
-// TELRERO_IDIOMA (its locale, es-AR unless set), TELRERO_UBICACION (its location, "lat;lng").
+// TELRERO_IDIOMA (its locale, es-AR unless set), TELRERO_UBICACION (its location, "lat;lng"),
+// TELRERO_RED (its network: the vendor's payments site goes to the web-service replacement).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -62,8 +64,23 @@ namespace Anfitrion
             CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = idioma;
             Ubicacion = Environment.GetEnvironmentVariable("TELRERO_UBICACION")?.Split(';');
 
+            // The device's network: each "origin=destination" sends the addresses under origin to destination.
+            string servicio = new Uri(Ajuste("TELRERO_WS", "http://127.0.0.1:5080/")).GetLeftPart(UriPartial.Authority) + "/";
+            foreach (string ruta in Ajuste("TELRERO_RED", "https://pagos.example/=" + servicio).Split(';', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] partes = ruta.Split('=', 2);
+                WebRequest.RegisterPrefix(partes[0], new Desvio(partes[0], partes[1]));
+            }
+
             string manifiesto = Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml");
             Paquete = File.Exists(manifiesto) ? (string)XDocument.Load(manifiesto).Root.Attribute("package") ?? "" : "";
+        }
+
+        class Desvio : IWebRequestCreate
+        {
+            readonly string origen, destino;
+            public Desvio(string origen, string destino) { this.origen = origen; this.destino = destino; }
+            public WebRequest Create(Uri uri) => WebRequest.Create(destino + uri.AbsoluteUri.Substring(origen.Length));
         }
 
         static string Ajuste(string nombre, string omision) => Environment.GetEnvironmentVariable(nombre) ?? omision;

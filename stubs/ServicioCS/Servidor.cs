@@ -2,7 +2,8 @@
 // machine the web methods the app calls, SOAP 1.1 over HTTP, doing their work on its own store in
 // the CsAdmin MariaDB database (ServicioCS.sql, made at start). The vendor's admin sign-in
 // (SincronizacionCelular) always refuses. A method that cannot do its work answers "0", as the app
-// expects. Settings: TELRERO_WS (its address), TELRERO_MYSQL (MariaDB server and user).
+// expects. It also serves the payments site's receipt images. Settings: TELRERO_WS (its address),
+// TELRERO_MYSQL (MariaDB server and user), TELRERO_COMPROBANTES (folder of the receipts).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,8 +57,26 @@ namespace ServicioCS
             return comando;
         }
 
+        /// <summary>The payments site's receipts: /RegistrosPagos/{company}/{file} from the folder TELRERO_COMPROBANTES.</summary>
+        static void Comprobante(HttpListenerContext contexto)
+        {
+            string carpeta = Path.GetFullPath(Environment.GetEnvironmentVariable("TELRERO_COMPROBANTES") ?? Path.Combine("datos", "comprobantes"));
+            string[] partes = contexto.Request.Url.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries);
+            string archivo = partes.Length == 3 && partes[0] == "RegistrosPagos" ? Path.Combine(carpeta, partes[1], partes[2]) : "";
+            if (!archivo.StartsWith(carpeta + Path.DirectorySeparatorChar) || !File.Exists(archivo))
+                contexto.Response.StatusCode = 404;
+            else
+                contexto.Response.OutputStream.Write(File.ReadAllBytes(archivo));
+            contexto.Response.Close();
+        }
+
         static void Responder(HttpListenerContext contexto)
         {
+            if (contexto.Request.HttpMethod == "GET")
+            {
+                Comprobante(contexto);
+                return;
+            }
             XElement cuerpo;
             try
             {
