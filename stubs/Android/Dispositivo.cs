@@ -287,6 +287,9 @@ namespace Anfitrion
             T vista = Vista<T>(id);
             if (vista.Visibility != ViewStates.Visible || !vista.Enabled)
                 throw new InvalidOperationException(id + " no está visible o habilitada.");
+            object arriba = Dialogos.LastOrDefault();
+            if (arriba != null && !(arriba is DialogFragment fragmento && fragmento.View?.Buscar(vista.Id) == vista))
+                throw new InvalidOperationException("Hay un diálogo en pantalla: back lo cierra.");
             adelanto += 1000;
             return vista;
         }

@@ -35,19 +35,31 @@ namespace System.Data.SqlClient
 
             string carpeta = Path.GetFullPath(Environment.GetEnvironmentVariable("TELRERO_SQLSERVER") ?? Path.Combine("datos", "sqlserver"));
             string archivo = Path.Combine(carpeta, catalogo + ".db");
-            string esquema = Path.Combine(AppContext.BaseDirectory, "db", catalogo + ".sql");
-            bool nuevo = !File.Exists(archivo);
-            if (nuevo && !File.Exists(esquema))
-                throw new SqlException("Cannot open database \"" + catalogo + "\" requested by the login. The login failed.");
-            Directory.CreateDirectory(carpeta);
+            lock (creando)
+                if (!File.Exists(archivo)) Crear(catalogo, carpeta, archivo);
             Base = new SqliteConnection("Data Source=" + archivo + ";Pooling=False");
             Base.Open();
-            if (nuevo)
+        }
+
+        static readonly object creando = new object();
+
+        /// <summary>A missing catalog is made whole from its schema before anyone can open it.</summary>
+        static void Crear(string catalogo, string carpeta, string archivo)
+        {
+            string esquema = Path.Combine(AppContext.BaseDirectory, "db", catalogo + ".sql");
+            if (!File.Exists(esquema))
+                throw new SqlException("Cannot open database \"" + catalogo + "\" requested by the login. The login failed.");
+            Directory.CreateDirectory(carpeta);
+            string nuevo = archivo + ".nuevo";
+            File.Delete(nuevo);
+            using (SqliteConnection conexion = new SqliteConnection("Data Source=" + nuevo + ";Pooling=False"))
             {
-                using SqliteCommand crear = Base.CreateCommand();
+                conexion.Open();
+                using SqliteCommand crear = conexion.CreateCommand();
                 crear.CommandText = Traductor.Esquema(File.ReadAllText(esquema));
                 crear.ExecuteNonQuery();
             }
+            File.Move(nuevo, archivo);
         }
 
         /// <summary>localhost, 127.0.0.1, ".", "(local)" or the host name, with any tcp:, \INSTANCE or ,port.</summary>
