@@ -36,7 +36,6 @@ namespace Anfitrion
         static Type recursos;
 
         public static string Paquete { get; private set; } = "";
-        public static View Foco { get; internal set; }
         public static string[] Ubicacion { get; private set; }
         internal static long Reloj => Environment.TickCount64 + adelanto;
 

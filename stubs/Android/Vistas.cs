@@ -48,11 +48,7 @@ namespace Android.Views
             return Click != null;
         }
 
-        public bool RequestFocus()
-        {
-            Dispositivo.Foco = this;
-            return true;
-        }
+        public bool RequestFocus() => true;
 
         public void SetBackgroundResource(int resid) => Fondo = resid;
 
