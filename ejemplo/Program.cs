@@ -15,6 +15,10 @@ catch (HttpListenerException)
 {
     Console.WriteLine("(El servicio web ya atiende en esa dirección.)");
 }
+catch (Exception e)
+{
+    Console.WriteLine("(El servicio web no arrancó: " + e.Message + ")");
+}
 try
 {
     Dispositivo.Lanzar();
