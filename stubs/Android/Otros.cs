@@ -76,12 +76,9 @@ namespace Android.Graphics
     public struct Color
     {
         readonly string nombre;
-        Color(string nombre, byte r, byte g, byte b) { this.nombre = nombre; R = r; G = g; B = b; }
-        public byte R { get; }
-        public byte G { get; }
-        public byte B { get; }
-        public static Color GreenYellow => new Color("GreenYellow", 173, 255, 47);
-        public static Color Red => new Color("Red", 255, 0, 0);
+        Color(string nombre) { this.nombre = nombre; }
+        public static Color GreenYellow => new Color("GreenYellow");
+        public static Color Red => new Color("Red");
         public override string ToString() => nombre;
     }
 

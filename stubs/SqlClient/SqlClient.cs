@@ -102,7 +102,7 @@ namespace System.Data.SqlClient
         }
     }
 
-    public class SqlCommand : IDisposable
+    public class SqlCommand
     {
         public SqlCommand() { }
         public SqlCommand(string cmdText, SqlConnection connection) { CommandText = cmdText; Connection = connection; }
@@ -138,8 +138,6 @@ namespace System.Data.SqlClient
                 comando.Parameters.AddWithValue("@" + Traductor.Parametro(p.ParameterName), Tipos.Enviar(p.Value, p.Tipo));
             return comando;
         }
-
-        public void Dispose() { }
     }
 
     public class SqlDataAdapter
@@ -221,12 +219,11 @@ namespace System.Data.SqlClient
             switch (declarado)
             {
                 case "bit": return Convert.ToInt64(valor, inv) != 0;
-                case "decimal": case "numeric": case "money": case "smallmoney": return Convert.ToDecimal(valor, inv);
-                case "date": case "datetime": case "datetime2": case "smalldatetime": return DateTime.Parse(valor.ToString(), inv);
+                case "decimal": case "money": return Convert.ToDecimal(valor, inv);
+                case "date": case "datetime": return DateTime.Parse(valor.ToString(), inv);
                 case "time": return TimeSpan.Parse(valor.ToString(), inv);
                 case "bigint": return Convert.ToInt64(valor, inv);
-                case "float": case "real": return Convert.ToDouble(valor, inv);
-                case "char": case "varchar": case "nchar": case "nvarchar": case "text": return Convert.ToString(valor, inv);
+                case "char": case "varchar": return Convert.ToString(valor, inv);
                 default: return valor is long l && l >= int.MinValue && l <= int.MaxValue ? (int)l : valor;
             }
         }
