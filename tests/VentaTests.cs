@@ -65,9 +65,16 @@ namespace telrero.Tests
         {
             Venta();
             bInicio.IdEmpresa = 99;
-            using (CarpinchoBD bd = Telefono()) bd.InsertarPedidoPendiente(new PedidoPendiente { NroFactura = 45 });
+            using (CarpinchoBD bd = Telefono())
+            {
+                bd.InsertarPedidoPendiente(new PedidoPendiente { NroFactura = 45 });
+                bd.conexion.Execute("UPDATE Configuracion SET ImprimirComprobante = 1");
+            }
+            bInicio.ImprimirActivo = true;
             Abrir<facFactura>();
             Dispositivo.Tocar("btnFinalizar");
+            // El ticket lleva el número con que queda el pendiente.
+            Assert.Equal(new[] { "46.pdf" }, Directory.GetFiles(Path.Combine(carpeta, "telefono", "Facturas")).Select(Path.GetFileName));
 
             Assert.Equal("Pedido guardado en pendientes.", Aviso());
             using (CarpinchoBD bd = Telefono())
@@ -84,7 +91,6 @@ namespace telrero.Tests
         public void SinArticulosNoSeFinaliza()
         {
             Lanzar();
-            bInicio.aCliente.sApellidoNombre = "Pérez Juan";
             Abrir<facFactura>();
             Dispositivo.Tocar("btnFinalizar");
             Assert.Equal("Antes de finalizar debe agregar un artículo.", Aviso());

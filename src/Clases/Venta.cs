@@ -4,9 +4,9 @@ namespace telrero.Clases
     public class Cliente
     {
         public int iCliente;
-        public string sApellidoNombre;
-        public string sCuit;
-        public string sDireccion;
+        public string sApellidoNombre = "";
+        public string sCuit = "";
+        public string sDireccion = "";
     }
 
     /// <summary>Renglón del carrito de la venta en curso (bInicio.aArticulos).</summary>

@@ -644,6 +644,7 @@ namespace telrero.subFactura
                                 }
                             }
 
+                            NroFactura = UltimoNroFactura;
                             PedidoPendiente oPendiente = new PedidoPendiente();
                             oPendiente.IdEmpresa = bInicio.IdEmpresa;
                             oPendiente.IdEquipo = bInicio.IdCelular;
@@ -772,6 +773,7 @@ namespace telrero.subFactura
                                 UltimoNroFactura = 1;
                             }
 
+                            NroFactura = UltimoNroFactura;
                             PedidoPendiente oPendiente = new PedidoPendiente();
                             oPendiente.IdEmpresa = bInicio.IdEmpresa;
                             oPendiente.IdEquipo = bInicio.IdCelular;
