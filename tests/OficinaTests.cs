@@ -153,18 +153,29 @@ namespace telrero.Tests
             Assert.Equal("21%", Vista<Spinner>("spnIVA").SelectedItem);
             Assert.Equal(2, Vista<Spinner>("spnMedida").Adapter.Count);
 
-            Dispositivo.Escribir("txtCodigoArticulo", "A100");
+            Dispositivo.Escribir("txtCodigoArticulo", "a100");
             Dispositivo.Escribir("txtArticulo", "Yerba 1kg");
             Dispositivo.Escribir("txtPrecioVenta", "1500");
             Dispositivo.Escribir("txtPrecioPromocion", "1400,50");
             Dispositivo.Tocar("btnGuardar");
-
             Assert.Contains("Artículo agregado correctamente", Dispositivo.Tostadas);
+
+            // El código se busca en mayúsculas y la oficina compara sin distinguir mayúsculas.
+            Abrir<TermArticulo>();
+            Dispositivo.Escribir("txtCodigoArticulo", "A100");
+            Dispositivo.Escribir("txtArticulo", "Yerba 1kg");
+            Dispositivo.Escribir("txtPrecioVenta", "1500");
+            Dispositivo.Escribir("txtPrecioPromocion", "1400");
+            Dispositivo.Tocar("btnGuardar");
+            Assert.Equal("Código de artículo ya existente.", Aviso());
+
             DataRow articulo = Oficina("ObdaRo", "SELECT * FROM Articulos").Rows.Cast<DataRow>().Single();
-            Assert.Equal(("A100", 5, 1500m, 1400.50m, 999999m, 1), ((string)articulo["CodigoArticulo"], (int)articulo["IdIVA"],
+            Assert.Equal(("a100", 5, 1500m, 1400.50m, 999999m, 1), ((string)articulo["CodigoArticulo"], (int)articulo["IdIVA"],
                 (decimal)articulo["PrecioVenta"], (decimal)articulo["PrecioPromocion"], (decimal)articulo["StockActual"], (int)articulo["IdRubro"]));
-            Assert.Equal("Alta de artículo desde APP", Oficina("UsuariosObdaRo", "SELECT OPERACION FROM RegistroSeguridad").Rows[0][0]);
-            Assert.Equal("ana", Oficina("ObdaRo", "SELECT USUARIO FROM RegistroArticulos").Rows[0][0]);
+            DataRow seguridad = Oficina("UsuariosObdaRo", "SELECT OPERACION, FECHAINGRESO FROM RegistroSeguridad").Rows[0];
+            Assert.Equal(("Alta de artículo desde APP", DateTime.Today), ((string)seguridad[0], ((DateTime)seguridad[1]).Date));
+            DataRow registro = Oficina("ObdaRo", "SELECT USUARIO, FECHAINGRESO FROM RegistroArticulos").Rows[0];
+            Assert.Equal(("ana", DateTime.Today), ((string)registro[0], ((DateTime)registro[1]).Date));
         }
 
         [Fact]

@@ -199,13 +199,15 @@ namespace System.Data.SqlClient
                 case decimal d: return (double)d;
                 case TimeSpan t: return t.ToString(@"hh\:mm\:ss", inv);
                 case DateTime f: return tipo == SqlDbType.Date ? f.ToString("yyyy-MM-dd", inv) : f.ToString("yyyy-MM-dd HH:mm:ss", inv);
+                // The client converts a string given to a typed date or time parameter itself, in
+                // the device's culture: a time alone takes today's date.
+                case string s when tipo == SqlDbType.Time: return Enviar(TimeSpan.Parse(s, CultureInfo.CurrentCulture), tipo);
+                case string s when tipo == SqlDbType.DateTime || tipo == SqlDbType.Date: return Enviar(Convert.ToDateTime(s, CultureInfo.CurrentCulture), tipo);
                 case string s when Regex.IsMatch(s, @"^\d{1,2}/\d{1,2}/\d{4}( \d{1,2}:\d{2}(:\d{2})?)?$"):
                     // SQL Server here reads dates day first.
                     if (!DateTime.TryParseExact(s, new[] { "d/M/yyyy", "d/M/yyyy H:mm", "d/M/yyyy H:mm:ss" }, inv, DateTimeStyles.None, out DateTime fecha))
                         throw new SqlException("Conversion failed when converting date and/or time from character string.");
                     return fecha.TimeOfDay == TimeSpan.Zero ? fecha.ToString("yyyy-MM-dd", inv) : fecha.ToString("yyyy-MM-dd HH:mm:ss", inv);
-                case string s when tipo == SqlDbType.DateTime && TimeSpan.TryParse(s, inv, out TimeSpan hora):
-                    return "1900-01-01 " + hora.ToString(@"hh\:mm\:ss", inv);
                 default: return valor;
             }
         }

@@ -14,9 +14,11 @@ namespace System.Data.SqlClient
         /// <summary>Parameter names come with or without '@' and are compared without case.</summary>
         internal static string Parametro(string nombre) => nombre.TrimStart('@').ToLowerInvariant();
 
-        /// <summary>A catalog's T-SQL schema for SQLite: IDENTITY keys become autoincrement keys.</summary>
-        internal static string Esquema(string ddl) => Sentencia(Regex.Replace(ddl,
-            @"\b(big|small)?int\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)\s+PRIMARY\s+KEY", "INTEGER PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase));
+        /// <summary>A catalog's T-SQL schema for SQLite: IDENTITY keys become autoincrement keys, and
+        /// text columns compare without letter case, as SQL Server's default collation does.</summary>
+        internal static string Esquema(string ddl) => Sentencia(Regex.Replace(Regex.Replace(ddl,
+            @"\b(big|small)?int\s+IDENTITY\s*\(\s*\d+\s*,\s*\d+\s*\)\s+PRIMARY\s+KEY", "INTEGER PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase),
+            @"\bn?(var)?char\s*\(\s*(\d+|max)\s*\)|\bn?text\b", "$0 COLLATE NOCASE", RegexOptions.IgnoreCase));
 
         internal static string Sentencia(string sql)
         {
