@@ -58,7 +58,7 @@ namespace telrero.Tests
         [Fact]
         public void ElEstadoDelPagoSeCambiaPorElServicioWeb()
         {
-            EnMysql("CsAdmin", "INSERT INTO Pagos (Cliente, Mes, Anio, Importe, Estado) VALUES (@p0, 11, 2026, 1500, 0)", Cuit);
+            EnMysql("CsAdmin", "INSERT INTO Pagos (Cliente, Mes, Anio, Importe, Estado) VALUES (@p0, 11, 2026, 1500, 0), (@p0, 11, 2025, 1200, 1)", Cuit);
             cChatDetalleEmpresa.CuitEmpresaSeleccionada = Cuit;
             cChatPagos.sMes = "11";
             cChatPagos.sEstado = "En Processo";
@@ -73,8 +73,10 @@ namespace telrero.Tests
                 Assert.Equal("Estado cambiado.", Aviso());
                 Dispositivo.Atras();
                 Assert.Equal((estado, estado), (Texto("txtEstadoPC"), cChatPagos.aPagos[0].sEstado));
-                Assert.Equal(codigo, EnMysql("CsAdmin", "SELECT Estado FROM Pagos").Rows[0][0]);
+                Assert.Equal(codigo, EnMysql("CsAdmin", "SELECT Estado FROM Pagos WHERE Anio = 2026").Rows[0][0]);
             }
+            // Sólo cambia el pago más nuevo de ese mes.
+            Assert.Equal(1, EnMysql("CsAdmin", "SELECT Estado FROM Pagos WHERE Anio = 2025").Rows[0][0]);
 
             Dispositivo.Escribir("txtMesPC", "5");
             Dispositivo.Tocar("btnConfirmarPago");

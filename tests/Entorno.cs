@@ -41,6 +41,7 @@ namespace telrero.Tests
             Environment.SetEnvironmentVariable("TELRERO_TELEFONO", Path.Combine(carpeta, "telefono"));
             Environment.SetEnvironmentVariable("TELRERO_SQLSERVER", Path.Combine(carpeta, "sqlserver"));
             Environment.SetEnvironmentVariable("TELRERO_UBICACION", "-34.6037;-58.3816");
+            Environment.SetEnvironmentVariable("TELRERO_RED", null);
             foreach (string tabla in new[] { "Link", "botones", "Empresas", "Celulares", "Pagos", "Pedidos", "DetallePedidos", "FacturasElectronicas", "DetalleFacturasElectronicas" })
                 EnMysql("CsAdmin", "DELETE FROM " + tabla);
             EnMysql("ObdaRoSin", "DELETE FROM consSolicitud");

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Anfitrion;
 using telrero.Clases;
@@ -16,6 +17,8 @@ namespace telrero.Tests
             Celular(7, 3);
             Lanzar();
             Abrir<bEmpresaConfiguracion>();
+            // Marcar un servidor lleva el servicio compartido a la dirección de la app, que la red del dispositivo atiende.
+            Dispositivo.Marcar("chbServidor2", true);
             Dispositivo.Tocar("btnObtenerIp");
             Assert.Equal("Primero ingrese una contraseña.", Aviso());
 
@@ -42,6 +45,15 @@ namespace telrero.Tests
             Dispositivo.Tocar("btnProbarServidor");
             Assert.Equal("Servidor 1: OK", Texto("lblEstadoServidor"));
 
+            Dispositivo.Marcar("chbServidor2", true);
+            Dispositivo.Tocar("btnProbarServidor");
+            Assert.Equal("Servidor 2: OK", Texto("lblEstadoServidor"));
+
+            // Sin el servicio en esa dirección
+            Environment.SetEnvironmentVariable("TELRERO_RED", "http://ws.validacion.example/=http://127.0.0.1:9/");
+            Dispositivo.Encender(typeof(bInicio).Assembly);
+            Lanzar();
+            Abrir<bEmpresaConfiguracion>();
             Dispositivo.Marcar("chbServidor2", true);
             Dispositivo.Tocar("btnProbarServidor");
             Assert.Equal("Servidor 2: SIN SERVICIO", Texto("lblEstadoServidor"));
@@ -80,6 +92,10 @@ namespace telrero.Tests
             Assert.Equal("http://203.0.113.10/plesk-site-preview/ws.vendor-preview.example/ws/wsvalidcs.asmx", primera);
             Assert.Equal("http://ws.vendor.example/ws/wsvalidcs.asmx", segunda);
             Assert.Equal(primera, bEscritorio.servicio.Url);
+            // Las dos direcciones llegan al servicio por la red del dispositivo.
+            Assert.Equal("Funciona pero no encontro registro", bEscritorio.servicio.ProbarServidor("5"));
+            new webService().conexionServidor();
+            Assert.Equal("Funciona pero no encontro registro", bEscritorio.servicio.ProbarServidor("5"));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
-using System.Net.Http;
+using System.IO;
+using System.Net;
 using System.Text;
 using System.Xml.Linq;
 using System.Xml.Serialization;
@@ -15,7 +16,6 @@ namespace telrero.WebServiceCS
     {
         const string Espacio = "http://tempuri.org/";
         static readonly XNamespace soap = "http://schemas.xmlsoap.org/soap/envelope/";
-        static readonly HttpClient cliente = new HttpClient();
 
         public ValidacionCS()
         {
@@ -52,16 +52,27 @@ namespace telrero.WebServiceCS
             XElement cuerpo = new XElement(ns + metodo, parametros.Select(p => Elemento(p.nombre, p.valor)));
             XDocument sobre = new XDocument(new XElement(soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", soap), new XElement(soap + "Body", cuerpo)));
 
-            using HttpRequestMessage pedido = new HttpRequestMessage(HttpMethod.Post, Url);
-            pedido.Content = new StringContent(sobre.ToString(), Encoding.UTF8, "text/xml");
+            //Por WebRequest, como las referencias web, así la red del dispositivo lo alcanza
+            WebRequest pedido = WebRequest.Create(Url);
+            pedido.Method = "POST";
+            pedido.ContentType = "text/xml; charset=utf-8";
             pedido.Headers.Add("SOAPAction", "\"" + Espacio + metodo + "\"");
-            using HttpResponseMessage respuesta = cliente.Send(pedido);
-            XDocument resultado = XDocument.Load(respuesta.Content.ReadAsStream());
-            XElement falla = resultado.Descendants(soap + "Fault").FirstOrDefault();
-            if (falla != null)
+            byte[] datos = Encoding.UTF8.GetBytes(sobre.ToString());
+            using (Stream salida = pedido.GetRequestStream())
+                salida.Write(datos, 0, datos.Length);
+            try
+            {
+                using WebResponse respuesta = pedido.GetResponse();
+                return XDocument.Load(respuesta.GetResponseStream()).Descendants(ns + (metodo + "Result")).First().Value;
+            }
+            catch (WebException e) when (e.Response != null)
+            {
+                //Una falla SOAP llega con el estado 500
+                XElement falla = XDocument.Load(e.Response.GetResponseStream()).Descendants(soap + "Fault").FirstOrDefault();
+                if (falla == null)
+                    throw;
                 throw new InvalidOperationException((string)falla.Element("faultstring"));
-            respuesta.EnsureSuccessStatusCode();
-            return resultado.Descendants(ns + (metodo + "Result")).First().Value;
+            }
         }
 
         //Los textos van tal cual; los pedidos y facturas, serializados como en la referencia web

@@ -3,7 +3,8 @@
 // and chooser intents, runs posted work on its UI thread (the thread that switched it on) and
 // answers a person's commands. Settings: TELRERO_TELEFONO (the phone's personal folder),
 // TELRERO_IDIOMA (its locale, es-AR unless set), TELRERO_UBICACION (its location, "lat;lng"),
-// TELRERO_RED (its network: the vendor's payments site goes to the web-service replacement).
+// TELRERO_RED (its network: the vendor's payments site and web-service addresses go to the
+// web-service replacement).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -64,23 +65,32 @@ namespace Anfitrion
             Ubicacion = Environment.GetEnvironmentVariable("TELRERO_UBICACION")?.Split(';');
 
             // The device's network: each "origin=destination" sends the addresses under origin to destination.
+            // By default the payments site and the web service's addresses go to the replacement.
             string servicio = new Uri(Ajuste("TELRERO_WS", "http://127.0.0.1:5080/")).GetLeftPart(UriPartial.Authority) + "/";
-            foreach (string ruta in Ajuste("TELRERO_RED", "https://pagos.example/=" + servicio).Split(';', StringSplitOptions.RemoveEmptyEntries))
+            string omision = string.Join(";", new[] { "https://pagos.example/", "http://ws.validacion.example/", "http://ws.vendor.example/", "http://203.0.113.10/" }.Select(o => o + "=" + servicio));
+            foreach (Desvio desvio in desvios.Values) desvio.destino = null;
+            foreach (string ruta in Ajuste("TELRERO_RED", omision).Split(';', StringSplitOptions.RemoveEmptyEntries))
             {
                 string[] partes = ruta.Split('=', 2);
-                WebRequest.RegisterPrefix(partes[0], new Desvio(partes[0], partes[1]));
+                if (!desvios.ContainsKey(partes[0]))
+                    WebRequest.RegisterPrefix(partes[0], desvios[partes[0]] = new Desvio(partes[0]));
+                desvios[partes[0]].destino = partes[1];
             }
 
             string manifiesto = Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml");
             Paquete = File.Exists(manifiesto) ? (string)XDocument.Load(manifiesto).Root.Attribute("package") ?? "" : "";
         }
 
+        /// <summary>A route, registered once; a later switch-on that leaves it out sends its addresses straight on.</summary>
         class Desvio : IWebRequestCreate
         {
-            readonly string origen, destino;
-            public Desvio(string origen, string destino) { this.origen = origen; this.destino = destino; }
-            public WebRequest Create(Uri uri) => WebRequest.Create(destino + uri.AbsoluteUri.Substring(origen.Length));
+            readonly string origen;
+            internal string destino;
+            public Desvio(string origen) { this.origen = origen; }
+            public WebRequest Create(Uri uri) => destino == null ? WebRequest.CreateDefault(uri) : WebRequest.Create(destino + uri.AbsoluteUri.Substring(origen.Length));
         }
+
+        static readonly Dictionary<string, Desvio> desvios = new Dictionary<string, Desvio>();
 
         static string Ajuste(string nombre, string omision) => Environment.GetEnvironmentVariable(nombre) ?? omision;
 

@@ -130,9 +130,9 @@ namespace ServicioCS
                 case "AgregarCliente":
                     return AgregarCliente(cn, P("datos").Split('#'));
                 case "ConfirmarPago":
-                    // "estado#CUIT#mes"
+                    // "estado#CUIT#mes": el pago más nuevo de ese mes
                     string[] pago = P("datos").Split('#');
-                    return Comando(cn, "UPDATE Pagos SET Estado = @p0 WHERE Cliente = @p1 AND Mes = @p2",
+                    return Comando(cn, "UPDATE Pagos SET Estado = @p0 WHERE Cliente = @p1 AND Mes = @p2 ORDER BY Anio DESC, IdPago DESC LIMIT 1",
                         int.Parse(pago[0]), pago[1], int.Parse(pago[2])).ExecuteNonQuery() > 0 ? "1" : "0";
                 case "ConsultarNroPedido":
                     return Fila(cn, "SELECT MAX(NroFactura) FROM Pedidos WHERE IdEquipo = @p0", int.Parse(P("idCelular"))) is string nro && nro.Length > 0 ? nro : "-1";
