@@ -303,9 +303,9 @@ namespace telrero
                         }
                     }
                     progressBar.Visibility = ViewStates.Invisible;
+                    btnProbarRed.Enabled = true;
+                    btnObtenerIp.Enabled = true;
                 });
-                btnProbarRed.Enabled = true;
-                btnObtenerIp.Enabled = true;
             }
         }
 
@@ -376,6 +376,7 @@ namespace telrero
 
         private void BgwObtenerIp_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null) ResultadoPrueba = 3;
             bFinPruebaRed = true;
         }
 
@@ -451,7 +452,7 @@ namespace telrero
                     }
                     conexionEmpresa.Close();
                 }
-                progressBar.Visibility = ViewStates.Invisible;
+                RunOnUiThread(() => progressBar.Visibility = ViewStates.Invisible);
                 return;
             }
             ResultadoPrueba = 5;

@@ -192,14 +192,16 @@ namespace telrero
                 tmrActualizacionBD.Enabled = false;
                 if (bInicio.ActualizacionId < UltimaActualizacionbd)
                 {
-                    Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.INFO);
-                    Mensaje.sTitulo = "Hay una nueva actualización de precios.";                 
+                    RunOnUiThread(() =>
+                    {
+                        Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.INFO);
+                        Mensaje.sTitulo = "Hay una nueva actualización de precios.";
 
-                    Android.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
-                    Mensaje dialog = new Mensaje();
-                    dialog.Show(transaction, "dialog fragment");
-                    Mensaje.sMensaje = "";
-
+                        Android.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                        Mensaje dialog = new Mensaje();
+                        dialog.Show(transaction, "dialog fragment");
+                        Mensaje.sMensaje = "";
+                    });
                 }
             }
         }
@@ -330,24 +332,27 @@ namespace telrero
             {
                 bIngreso = false;
                 tmrIngreso.Enabled = false;
-                if (rRespuestaIngreso == 2)
+                RunOnUiThread(() =>
                 {
-                    Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
-                    Mensaje.sTitulo = "Celular no autorizado para esta función.";
-                    Android.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
-                    Mensaje dialog = new Mensaje();
-                    dialog.Show(transaction, "dialog fragment");
-                    Mensaje.sMensaje = ""; return;
-                }
-                if (rRespuestaIngreso == 3)
-                {
-                    Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
-                    Mensaje.sTitulo = "Error en la conexión.";
-                    Android.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
-                    Mensaje dialog = new Mensaje();
-                    dialog.Show(transaction, "dialog fragment");
-                    Mensaje.sMensaje = "";
-                }
+                    if (rRespuestaIngreso == 2)
+                    {
+                        Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
+                        Mensaje.sTitulo = "Celular no autorizado para esta función.";
+                        Android.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                        Mensaje dialog = new Mensaje();
+                        dialog.Show(transaction, "dialog fragment");
+                        Mensaje.sMensaje = ""; return;
+                    }
+                    if (rRespuestaIngreso == 3)
+                    {
+                        Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
+                        Mensaje.sTitulo = "Error en la conexión.";
+                        Android.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                        Mensaje dialog = new Mensaje();
+                        dialog.Show(transaction, "dialog fragment");
+                        Mensaje.sMensaje = "";
+                    }
+                });
             }
         }
         #endregion
@@ -400,7 +405,7 @@ namespace telrero
             {
                 bProgressBar = false;
                 tmrProgressbar.Enabled = false;
-                progressBar.Visibility = Android.Views.ViewStates.Invisible;
+                RunOnUiThread(() => progressBar.Visibility = Android.Views.ViewStates.Invisible);
             }
         }
         #endregion

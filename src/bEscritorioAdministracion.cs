@@ -240,7 +240,7 @@ namespace telrero
             if (bEscritorio.bProgressBar)
             {
                 tmrProgressbar.Enabled = false;
-                progressBar.Visibility = Android.Views.ViewStates.Invisible;
+                RunOnUiThread(() => progressBar.Visibility = Android.Views.ViewStates.Invisible);
             }
         }
     }

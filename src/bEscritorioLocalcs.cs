@@ -57,7 +57,7 @@ namespace telrero
             imgCaja  = FindViewById<ImageView>(Resource.Id.imgCaja);
             imgCaja.Click += ImgCaja_Click;
 
-            bool Validado = ValidarPermisoCelular();
+            bool Validado = ValidarPermisoCelular() && ValidarPermisoUsuario();
             if (Validado == false)
             {
                 lblTituloEscritorio.Text = "Sin Permiso para acceso local.";
@@ -70,7 +70,7 @@ namespace telrero
             }
             else
             {
-                if (Variables.AccesoTotal == false | Variables.VisualizarMovimientos == false)
+                if (Variables.AccesoTotal == true | Variables.VisualizarMovimientos == true)
                 {
                     imgConsultaVentas.Enabled = true;
                     imgCaja.Enabled = true;
@@ -80,7 +80,6 @@ namespace telrero
                     imgConsultaVentas.Enabled = false;
                     imgCaja.Enabled = false;
                 }
-                ValidarPermisoUsuario();                
             }
 
             progressBar = FindViewById<ProgressBar>(Resource.Id.pbDoble);

@@ -64,11 +64,11 @@ namespace telrero
             }
             else
             {
-                if (Variables.AccesoTotal == false | Variables.VisualizarMovimientos == false)
+                ValidarPermisoUsuario();
+                if (Variables.AccesoTotal == false & Variables.VisualizarMovimientos == false)
                 {
                     imgConsultaVentas.Enabled = false;
                 }
-                ValidarPermisoUsuario();
             }
 
             progressBar = FindViewById<ProgressBar>(Resource.Id.pbDoble);
@@ -223,7 +223,6 @@ namespace telrero
                 RunOnUiThread(() => {
                     progressBar.Visibility = Android.Views.ViewStates.Invisible;
                 });
-                progressBar.Visibility = Android.Views.ViewStates.Invisible;
             }
         }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using Android.Views;
 using Android.Widget;
 using Anfitrion;
 using telrero.subChat;
@@ -109,6 +110,13 @@ namespace telrero.Tests
                 "('2', 1, 2026, CURDATE() - INTERVAL 3 MONTH, 1), ('3', 1, 2026, CURDATE(), 0), ('4', 1, 2026, CURDATE() - INTERVAL 10 DAY, 1)");
             Abrir<bEscritorioAdministracion>();
             Assert.Equal(("2", "1", "1"), (Texto("lblActivos"), Texto("lblMasDeUnMes"), Texto("lblInactivos")));
+
+            // De vuelta de un mosaico, la barra de progreso se oculta.
+            bEscritorio.bProgressBar = true;
+            Dispositivo.Tocar("imgActivos");
+            Assert.IsType<cLobby>(Dispositivo.Actual);
+            Dispositivo.Atras();
+            Assert.True(Dispositivo.EsperarHasta(() => Vista<ProgressBar>("progressBar").Visibility == ViewStates.Invisible, 3000));
         }
 
         [Fact]

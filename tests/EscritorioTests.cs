@@ -40,6 +40,8 @@ namespace telrero.Tests
             Dispositivo.Tocar("imgConexionRemota");
             Assert.Equal("Error en la conexión.", Aviso());
             Assert.IsType<bEscritorio>(Dispositivo.Actual);
+            // Al volver de un escritorio se oculta la barra de progreso.
+            Assert.True(Dispositivo.EsperarHasta(() => Vista<ProgressBar>("progressBar").Visibility == ViewStates.Invisible, 3000));
         }
 
         [Fact]

@@ -80,6 +80,8 @@ namespace telrero.Tests
             Dispositivo.Tocar("imgConexionLocal");
             Assert.True(Vista<ImageView>("imgArticulos").Enabled);
             Assert.True(Variables.ModificarArticulos);
+            // Ventas y caja, sólo con acceso total.
+            Assert.False(Vista<ImageView>("imgCaja").Enabled);
             Dispositivo.Tocar("imgArticulos");
             Assert.IsType<TermBusqueda>(Dispositivo.Actual);
             Dispositivo.Atras();
@@ -90,6 +92,23 @@ namespace telrero.Tests
             Dispositivo.Tocar("imgConexionRemota");
             Assert.IsType<bEscritorioRemoto>(Dispositivo.Actual);
             Assert.True(Vista<ImageView>("imgCaja").Enabled);
+            Assert.False(Vista<ImageView>("imgConsultaVentas").Enabled);
+            Dispositivo.Atras();
+
+            Oficina("UsuariosObdaRo", "UPDATE Permisos SET AccesoTotal = 1");
+            Dispositivo.Tocar("imgConexionRemota");
+            Assert.True(Vista<ImageView>("imgConsultaVentas").Enabled);
+            Dispositivo.Atras();
+            Dispositivo.Tocar("imgConexionLocal");
+            Assert.True(Vista<ImageView>("imgCaja").Enabled);
+            Dispositivo.Atras();
+
+            // Un usuario que la oficina no tiene no entra al escritorio local.
+            bInicio.IdUsuario = 99;
+            Dispositivo.Tocar("imgConexionLocal");
+            Assert.Equal("Celular no autorizado para esta función.", Aviso());
+            Assert.False(Vista<ImageView>("imgArticulos").Enabled);
+            Dispositivo.Atras();
             Dispositivo.Atras();
 
             Oficina("ObdaRo", "UPDATE CelularesApp SET Terminal = 0, Remoto = 0");

@@ -35,6 +35,12 @@ namespace telrero.Tests
             Assert.Equal("127.0.0.1", bInicio.IpPublica);
             using (CarpinchoBD bd = new CarpinchoBD(""))
                 Assert.Equal("127.0.0.1", bd.GetConfiguracion("SELECT * FROM Configuracion")[0].IpPublica);
+
+            // Sin el servicio, la prueba anterior no se muestra como exitosa.
+            Dispositivo.Atras();
+            bEscritorio.servicio.Url = "http://127.0.0.1:9/ws/wsvalidcs.asmx";
+            Dispositivo.Tocar("btnObtenerIp");
+            Assert.Equal("Error en la conexión.", Aviso());
         }
 
         [Fact]

@@ -178,6 +178,11 @@ namespace Anfitrion
 
         internal static void Publicar(Action accion) => cola.Enqueue(accion);
 
+        internal static void EnHiloUi()
+        {
+            if (Environment.CurrentManagedThreadId != hiloUi) throw new Android.Views.CalledFromWrongThreadException();
+        }
+
         internal static void EnUi(Action accion)
         {
             if (Environment.CurrentManagedThreadId == hiloUi) accion();

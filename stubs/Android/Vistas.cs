@@ -28,11 +28,20 @@ namespace Android.Views
         public float GetY(int puntero) => y[puntero];
     }
 
+    /// <summary>As in Android, a view touched from a thread other than the UI thread throws.</summary>
+    public class CalledFromWrongThreadException : Exception
+    {
+        public CalledFromWrongThreadException() : base("Only the original thread that created a view hierarchy can touch its views.") { }
+    }
+
     public class View
     {
+        ViewStates visibilidad;
+        bool habilitada = true;
+
         public int Id { get; set; }
-        public ViewStates Visibility { get; set; }
-        public virtual bool Enabled { get; set; } = true;
+        public ViewStates Visibility { get => visibilidad; set { Dispositivo.EnHiloUi(); visibilidad = value; } }
+        public virtual bool Enabled { get => habilitada; set { Dispositivo.EnHiloUi(); habilitada = value; } }
         public bool Selected { get; set; }
         public int Height { get; set; }
         /// <summary>Background drawable id, or the color set by SetBackgroundColor.</summary>
@@ -139,6 +148,7 @@ namespace Android.Widget
             get => texto;
             set
             {
+                Dispositivo.EnHiloUi();
                 texto = value ?? "";
                 TextChanged?.Invoke(this, new TextChangedEventArgs(texto));
             }
@@ -173,6 +183,7 @@ namespace Android.Widget
             get => marcado;
             set
             {
+                Dispositivo.EnHiloUi();
                 if (marcado == value) return;
                 marcado = value;
                 CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
