@@ -238,7 +238,7 @@ namespace telrero
                                 {
                                     Config configuracion = new Config();
                                     //CREO UNA CONEXION A LA BASE DE DATOS
-                                    SQLite.SQLiteConnection Conexion = new SQLite.SQLiteConnection(System.IO.Path.Combine(configuracion.DiretorioDB, "ObdaRoMovilPedidosInternos.db3"));
+                                    using SQLite.SQLiteConnection Conexion = new SQLite.SQLiteConnection(System.IO.Path.Combine(configuracion.DiretorioDB, "ObdaRoMovilPedidosInternos.db3"));
 
                                     //CREO UN COMMANDO DE TEXTO PARA PODER EJECUTAR SQL
                                     //COMMANDO CON EL QUE SE AGREGO EL CAMPO OBSERVACIONES

@@ -24,9 +24,15 @@ namespace telrero
                 file.Delete();
 
             FileOutputStream outs = new FileOutputStream(file);
-            outs.Write(stream.ToArray());
-            outs.Flush();
-            outs.Close();
+            try
+            {
+                outs.Write(stream.ToArray());
+                outs.Flush();
+            }
+            finally
+            {
+                outs.Close();
+            }
 
             if (file.Exists())
             {
