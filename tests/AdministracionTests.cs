@@ -126,17 +126,20 @@ namespace telrero.Tests
             bInicio.IdEmpresa = 3;
             facConsultaStock.sArticulo = "Yerba";
             facConsultaStock.iArticulo = "A100";
+            // Una consulta anterior de este celular que quedó abierta no es la respuesta de ésta.
+            EnMysql("ObdaRoSin", "INSERT INTO consSolicitud (Estado, IdCelular, IdEmpresa, IdTipoSolicitud, Consulta, Respuesta) VALUES (3, 7, 3, 1, 'B200', '99')");
             Abrir<facConsultaStock>();
             Assert.Equal("Yerba", Texto("lblNonbreArticulo"));
             Assert.True(Dispositivo.EsperarHasta(() => EnMysql("ObdaRoSin", "SELECT * FROM consSolicitud WHERE Estado = 1 AND Consulta = 'A100' AND IdCelular = 7").Rows.Count == 1));
             Assert.True(Dispositivo.EsperarHasta(() => Vista<Button>("btnEstadoEnviado").ColorFondo?.ToString() == "GreenYellow"));
 
-            EnMysql("ObdaRoSin", "UPDATE consSolicitud SET Estado = 2");
+            EnMysql("ObdaRoSin", "UPDATE consSolicitud SET Estado = 2 WHERE Consulta = 'A100'");
             Assert.True(Dispositivo.EsperarHasta(() => Vista<Button>("btnEstadoRecibido").ColorFondo?.ToString() == "GreenYellow"));
-            EnMysql("ObdaRoSin", "UPDATE consSolicitud SET Estado = 3, Respuesta = '12'");
+            Assert.Equal("0", Texto("lblStock"));
+            EnMysql("ObdaRoSin", "UPDATE consSolicitud SET Estado = 3, Respuesta = '12' WHERE Consulta = 'A100'");
             Assert.True(Dispositivo.EsperarHasta(() => Texto("lblStock") == "12"));
             Assert.Equal("GreenYellow", Vista<Button>("btnEstadoFinalizado").ColorFondo?.ToString());
-            Assert.Equal(4, EnMysql("ObdaRoSin", "SELECT Estado FROM consSolicitud").Rows[0][0]);
+            Assert.Equal(4, EnMysql("ObdaRoSin", "SELECT Estado FROM consSolicitud WHERE Consulta = 'A100'").Rows[0][0]);
         }
 
         [Fact]
@@ -149,9 +152,17 @@ namespace telrero.Tests
             Assert.Null(Dispositivo.Actual);
             Assert.Equal(4, EnMysql("ObdaRoSin", "SELECT Estado FROM consSolicitud").Rows[0][0]);
 
+            // Volver sin esperar la respuesta también cierra la consulta.
+            Abrir<facConsultaStock>();
+            Assert.True(Dispositivo.EsperarHasta(() => EnMysql("ObdaRoSin", "SELECT * FROM consSolicitud WHERE Estado = 1").Rows.Count == 1));
+            Dispositivo.Atras();
+            Assert.True(Dispositivo.EsperarHasta(() => EnMysql("ObdaRoSin", "SELECT * FROM consSolicitud WHERE Estado = 1").Rows.Count == 0));
+
             bInicio.ConexionObdaRoSin = "server=127.0.0.1;port=1;uid=telrero;pwd=telrero;database=ObdaRoSin";
             Abrir<facConsultaStock>();
             Assert.True(Dispositivo.EsperarHasta(() => Vista<Button>("btnEstadoRecibido").ColorFondo?.ToString() == "Red"));
+            Dispositivo.Tocar("btnCancelarConsStock");
+            Assert.Null(Dispositivo.Actual);
         }
     }
 }

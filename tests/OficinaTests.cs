@@ -268,14 +268,21 @@ namespace telrero.Tests
         public void UnPagoParcialSaldaPrimeroLasFacturasMasViejas()
         {
             CuentaDelCliente9();
+            // Si el recibo no se puede guardar, las facturas quedan como estaban.
+            Oficina("ObdaRo", "CREATE TRIGGER sin_recibos BEFORE INSERT ON PagosRecibidos BEGIN SELECT RAISE(ABORT, 'sin espacio'); END");
             Abonar("150");
+            Assert.Equal("Error interno.", Aviso());
+            Assert.Equal(new[] { 30m, 0m }, Abonado());
+            Dispositivo.Atras();
+            Oficina("ObdaRo", "DROP TRIGGER sin_recibos");
 
+            Abonar("150.5");
             Assert.Empty(Dispositivo.Dialogos);
-            Assert.Equal(new[] { 100m, 80m }, Abonado());
+            Assert.Equal(new[] { 100m, 80.5m }, Abonado());
             DataRow recibo = Oficina("ObdaRo", "SELECT MONTO, ORIGEN, ORIGENDOCUMENTO FROM PagosRecibidos").Rows[0];
-            Assert.Equal((150m, "CC", "0002 21 F"), ((decimal)recibo[0], (string)recibo[1], (string)recibo[2]));
-            Assert.Equal(120m, Oficina("ObdaRo", "SELECT SALDOTOTAL FROM SaldosCtasCtes").Rows[0][0]);
-            Assert.Equal(120m, ctaClientes.Saldo);
+            Assert.Equal((150.5m, "CC", "0001 11 F,0002 21 F"), ((decimal)recibo[0], (string)recibo[1], (string)recibo[2]));
+            Assert.Equal(119.5m, Oficina("ObdaRo", "SELECT SALDOTOTAL FROM SaldosCtasCtes").Rows[0][0]);
+            Assert.Equal(119.5m, ctaClientes.Saldo);
             Assert.True(ctaDetalleCta.bSaldarDeuda);
         }
 
@@ -286,6 +293,10 @@ namespace telrero.Tests
             Abonar("300");
             Assert.Equal("El monto no puede ser mayor a la deuda.", Aviso());
             Assert.Empty(Oficina("ObdaRo", "SELECT * FROM PagosRecibidos").Rows);
+            Dispositivo.Atras();
+            Dispositivo.Atras();
+            Abonar("");
+            Assert.Equal("Valor no permitido en el monto.", Aviso());
             Dispositivo.Atras();
             Dispositivo.Atras();
 

@@ -51,8 +51,8 @@ namespace telrero.Tests
                 Pedido pedido = bd.GetPedidos("SELECT * FROM Pedido WHERE NroFactura = 42").Single();
                 Assert.Equal((350.50m, 1, true, "-"), (pedido.PrecioTotal, pedido.IdFormaPago, pedido.Sincronizado, pedido.Observacion));
                 Assert.Equal(2, bd.conexion.Table<DetallePedido>().Count());
-                // El stock baja y se redondea: 10 - 2 = 8 y 5 - 1,5 = 3,5, que queda en 4.
-                Assert.Equal(new[] { 8m, 4m }, bd.GetArticulos("SELECT * FROM Articulos ORDER BY IdArticulo").Select(a => a.StockActual));
+                // El stock baja también en fracciones: 10 - 2 = 8 y 5 - 1,5 = 3,5.
+                Assert.Equal(new[] { 8m, 3.5m }, bd.GetArticulos("SELECT * FROM Articulos ORDER BY IdArticulo").Select(a => a.StockActual));
             }
             Assert.Equal(2L, EnMysql("CsAdmin", "SELECT COUNT(*) FROM DetallePedidos d JOIN Pedidos p ON p.IdPedido = d.IdPedido WHERE p.NroFactura = 42").Rows[0][0]);
             var ubicacion = Oficina("ObdaRo", "SELECT IdCelular, IdCliente, Motivo, Fecha FROM CelularesGEO").Rows[0];
@@ -85,6 +85,19 @@ namespace telrero.Tests
                 Assert.Equal(8m, bd.GetArticulos("SELECT * FROM Articulos WHERE IdArticulo = 1")[0].StockActual);
             }
             Assert.IsType<facFactura>(Dispositivo.Actual);
+
+            // Sin el servicio, sin pendientes y con el pedido 46 enviado, el pendiente es el 47.
+            using (CarpinchoBD bd = Telefono())
+            {
+                bd.conexion.Execute("DELETE FROM PedidoPendiente");
+                bd.InsertarPedido(new Pedido { NroFactura = 46, Sincronizado = true });
+            }
+            bEscritorio.servicio.Url = "http://127.0.0.1:9/ws/wsvalidcs.asmx";
+            bInicio.aArticulos.Add(new ArticuloVenta { iArticulo = 1, sArticulo = "Yerba", dCantidad = 1, dPrecioTotal = 100 });
+            Abrir<facFactura>();
+            Dispositivo.Tocar("btnFinalizar");
+            using (CarpinchoBD bd = Telefono())
+                Assert.Equal(47, bd.GetPedidosPendiente("SELECT * FROM PedidoPendiente").Single().NroFactura);
         }
 
         [Fact]
@@ -115,14 +128,25 @@ namespace telrero.Tests
             Assert.Equal("20111111112", EnMysql("CsAdmin", "SELECT CuitCliente FROM FacturasElectronicas").Rows[0][0]);
             Assert.Equal(2L, EnMysql("CsAdmin", "SELECT COUNT(*) FROM DetalleFacturasElectronicas").Rows[0][0]);
 
+            // Un CUIT guardado sin guiones.
             bInicio.IdEmpresa = 99;
-            bInicio.aCliente = new Cliente { iCliente = 9, sApellidoNombre = "Pérez Juan", sCuit = "20-11111111-2" };
+            bInicio.aCliente = new Cliente { iCliente = 9, sApellidoNombre = "Pérez Juan", sCuit = "20111111112" };
             bInicio.aArticulos.Add(new ArticuloVenta { iArticulo = 1, dCantidad = 1, dPrecioTotal = 100 });
             Abrir<feFactura>();
             Dispositivo.Tocar("btnFinalizar");
             Assert.IsType<bEscritorio>(Dispositivo.Actual);
             using (CarpinchoBD bd = Telefono())
                 Assert.Equal(2, bd.GetPedidosPendiente("SELECT * FROM PedidoPendiente").Single().NroFactura);
+
+            // Sin el servicio también queda pendiente.
+            bEscritorio.servicio.Url = "http://127.0.0.1:9/ws/wsvalidcs.asmx";
+            bInicio.aCliente = new Cliente { iCliente = 9, sApellidoNombre = "Pérez Juan", sCuit = "20-11111111-2" };
+            bInicio.aArticulos.Add(new ArticuloVenta { iArticulo = 1, dCantidad = 1, dPrecioTotal = 100 });
+            Abrir<feFactura>();
+            Dispositivo.Tocar("btnFinalizar");
+            Assert.IsType<bEscritorio>(Dispositivo.Actual);
+            using (CarpinchoBD bd = Telefono())
+                Assert.Equal(new[] { 2, 3 }, bd.GetPedidosPendiente("SELECT * FROM PedidoPendiente ORDER BY NroFactura").Select(p => p.NroFactura));
         }
 
         [Fact]

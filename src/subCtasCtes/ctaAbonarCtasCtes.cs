@@ -65,11 +65,23 @@ namespace telrero.subCtasCtes
             //Si es un pago parcial de la deuda
             if (chbAbonoParcial.Checked)
             {
+                // The typed amount is read once, with '.' taken as the decimal separator. The same
+                // value is checked against the debt below and recorded.
+                if (!decimal.TryParse(txtPago.Text.Replace('$', ' ').Replace('.', ','), out Pago))
+                {
+                    Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
+                    Mensaje.sTitulo = "Valor no permitido en el monto.";
+                    var fragmentTransaction = FragmentManager.BeginTransaction();
+                    var MensajeDialog = new Mensaje();
+                    MensajeDialog.Show(fragmentTransaction, "dialog fragment");
+                    Mensaje.sMensaje = "";
+                    return;
+                }
                 //Si el pago es de una factura especifica
                 if (ctaDetalleCta.bFacturaEspecifica)
                 {
                     //Si el valor es mayor a la deuda
-                    if (Convert.ToDecimal((txtPago.Text.Replace('$', ' ').Replace('.', ','))) > ctaDetalleCta.dMontoDeudaFactura)
+                    if (Pago > ctaDetalleCta.dMontoDeudaFactura)
                     {
                         Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                         Mensaje.sTitulo = "El monto no puede ser mayor a la deuda.";
@@ -87,7 +99,7 @@ namespace telrero.subCtasCtes
                 else //sino, si es un pago de deuda
                 {
                     //Si el valor es mayor a la deuda
-                    if (Convert.ToDecimal((txtPago.Text.Replace('$', ' ').Replace('.', ','))) > ctaDetalleCta.dTotalDeuda)
+                    if (Pago > ctaDetalleCta.dTotalDeuda)
                     {
                         Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                         Mensaje.sTitulo = "El monto no puede ser mayor a la deuda.";
@@ -157,12 +169,11 @@ namespace telrero.subCtasCtes
                 {
                     txtPago.Text = sCadenaAux;
                 }
-            }
 
-            
-            // The amount that is recorded and applied is parsed here from the box text after '$'
-            // is removed. In partial mode this is the raw text that passed the check above.
-            Pago = Convert.ToDecimal(txtPago.Text.Replace('$', ' '));
+                // The amount that is recorded and applied is parsed here from the box text after
+                // '$' is removed.
+                Pago = Convert.ToDecimal(txtPago.Text.Replace('$', ' '));
+            }
 
             try
             {
@@ -186,6 +197,10 @@ namespace telrero.subCtasCtes
                         return;
                     }
 
+                    // The invoices, the receipt and the balance are written in one transaction: if
+                    // any command fails, closing the connection rolls back the ones before it.
+                    SqlTransaction trAbono = CnBD.BeginTransaction();
+
                     // The starting point is the balance kept in memory, not a value read from the
                     // database. The final Saldo is written back both to the database and to memory
                     // below.
@@ -204,21 +219,21 @@ namespace telrero.subCtasCtes
                         //Si el pago es a una factura especifica
                         if (ctaDetalleCta.bFacturaEspecifica)
                         {
-                            ids = ctaDetalleCta.CentroEmisor + " " + ctaDetalleCta.NroFactura + " " + ctaDetalleCta.Factura;
+                            ids = ctaDetalleCta.CentroEmisor + " " + ctaDetalleCta.NroFactura + " " + ctaDetalleCta.Factura + ",";
                             SqlCommand command = new SqlCommand();
 
                             command.Connection = CnBD;
+                            command.Transaction = trAbono;
                             command.CommandType = CommandType.StoredProcedure;
                             command.CommandText = "SaldarFacturas";
 
                             command.Parameters.Add("IdCtasCtes", SqlDbType.Int).Value = Convert.ToInt32(ctaDetalleCta.IdCtasCtes);
-                            // The in-memory accumulated amount is raised before the call, so the
-                            // procedure receives the new cumulative total and not just this
-                            // payment.
-                            ctaDetalleCta.dTotalAbonado = ctaDetalleCta.dTotalAbonado + totalAbonado;
-                            command.Parameters.Add("TOTALABONADO", SqlDbType.Decimal).Value = ctaDetalleCta.dTotalAbonado;
+                            // The procedure receives the new cumulative total and not just this
+                            // payment. The in-memory amount is raised once the call has worked.
+                            command.Parameters.Add("TOTALABONADO", SqlDbType.Decimal).Value = ctaDetalleCta.dTotalAbonado + totalAbonado;
 
                             command.ExecuteNonQuery();
+                            ctaDetalleCta.dTotalAbonado = ctaDetalleCta.dTotalAbonado + totalAbonado;
                             saldoFactura = totalAbonado;
 
                             // saldoFactura equals the whole payment here, so the balance moves by
@@ -242,6 +257,7 @@ namespace telrero.subCtasCtes
 
                             SqlCommand command = new SqlCommand();
                             command.Connection = CnBD;
+                            command.Transaction = trAbono;
                             command.CommandType = CommandType.Text;
                             // Sorting by Fecha ascending is what makes the partial amount go to
                             // the oldest debt first. The loop below stops as soon as nothing is
@@ -257,13 +273,14 @@ namespace telrero.subCtasCtes
                             for (int i = 0; dt.Rows.Count > i; i++)
                             {
                                 saldoFactura = 0;
-                                // ids is overwritten on every row, so only the last invoice
-                                // processed reaches ORIGENDOCUMENTO. The trailing comma is there
-                                // for the Substring below.
-                                ids = dt.Rows[i]["Centro Emisor"].ToString() + " " + dt.Rows[i]["Nro factura"].ToString() + " " + dt.Rows[i]["FACTURA"].ToString() + ",";
+                                // Each invoice processed is added to the list that reaches
+                                // ORIGENDOCUMENTO. The trailing comma is there for the Substring
+                                // below.
+                                ids = (i == 0 ? "" : ids) + dt.Rows[i]["Centro Emisor"].ToString() + " " + dt.Rows[i]["Nro factura"].ToString() + " " + dt.Rows[i]["FACTURA"].ToString() + ",";
 
                                 SqlCommand command2 = new SqlCommand();
                                 command2.Connection = CnBD;
+                                command2.Transaction = trAbono;
                                 command2.CommandType = CommandType.StoredProcedure;
                                 command2.CommandText = "SaldarFacturas";
 
@@ -321,9 +338,11 @@ namespace telrero.subCtasCtes
                             SqlCommand command = new SqlCommand();
 
                             command.Connection = CnBD;
+                            command.Transaction = trAbono;
                             command.CommandType = CommandType.StoredProcedure;
                             command.CommandText = "SaldarFacturas";
 
+                            ids = ctaDetalleCta.CentroEmisor + " " + ctaDetalleCta.NroFactura + " " + ctaDetalleCta.Factura + ",";
                             command.Parameters.Add("IdCtasCtes", SqlDbType.Int).Value = Convert.ToInt32(ctaDetalleCta.IdCtasCtes);
                             // A full payment of a specific invoice sends the invoice total as the
                             // paid amount, which marks it as completely settled.
@@ -349,6 +368,7 @@ namespace telrero.subCtasCtes
 
                             SqlCommand command = new SqlCommand();
                             command.Connection = CnBD;
+                            command.Transaction = trAbono;
                             command.CommandType = CommandType.Text;
                             // This query has no ORDER BY, and its loop has no early exit. Once the
                             // amount is used up, every later row takes the else branch with
@@ -365,10 +385,11 @@ namespace telrero.subCtasCtes
                             for (int i = 0; dt.Rows.Count > i; i++)
                             {
                                 saldoFactura = 0;
-                                ids = dt.Rows[i]["Centro Emisor"].ToString() + " " + dt.Rows[i]["Nro factura"].ToString() + " " + dt.Rows[i]["FACTURA"].ToString() + ",";
+                                ids = (i == 0 ? "" : ids) + dt.Rows[i]["Centro Emisor"].ToString() + " " + dt.Rows[i]["Nro factura"].ToString() + " " + dt.Rows[i]["FACTURA"].ToString() + ",";
 
                                 SqlCommand command2 = new SqlCommand();
                                 command2.Connection = CnBD;
+                                command2.Transaction = trAbono;
                                 command2.CommandType = CommandType.StoredProcedure;
                                 command2.CommandText = "SaldarFacturas";
 
@@ -407,6 +428,7 @@ namespace telrero.subCtasCtes
 
                     SqlCommand command4 = new SqlCommand();
                     command4.Connection = CnBD;
+                    command4.Transaction = trAbono;
                     command4.CommandType = CommandType.StoredProcedure;
                     command4.CommandText = "AgregarPagoRecibido";
 
@@ -429,6 +451,7 @@ namespace telrero.subCtasCtes
 
                     SqlCommand command5 = new SqlCommand();
                     command5.Connection = CnBD;
+                    command5.Transaction = trAbono;
                     command5.CommandType = CommandType.StoredProcedure;
                     command5.CommandText = "AjustarSaldoCtaCte";
                     command5.Parameters.Add("IDCLIENTE", SqlDbType.BigInt).Value = bInicio.aCliente.iCliente;
@@ -436,6 +459,7 @@ namespace telrero.subCtasCtes
                     // insert have run on this connection.
                     command5.Parameters.Add("SALDOTOTAL", SqlDbType.Decimal).Value = Saldo;
                     command5.ExecuteNonQuery();
+                    trAbono.Commit();
 
                     ctaClientes.Saldo = Saldo;
                     RegistroSeguridad RegE1 = new RegistroSeguridad();

@@ -44,13 +44,13 @@ namespace telrero.subFactura
             btnCancelar.Click += BtnCancelar_Click;
             lblNomnreArticulo.Text = sArticulo;
             lblStock.Text = "0";
+            // These are static and are reset before the worker starts, so it sees no cancel left
+            // over from the last screen and its state writes are not undone.
+            bCancelar = false;
+            iRespuesta = 0;
             BackgroundWorker bgwConsultaStock = new BackgroundWorker();
             bgwConsultaStock.DoWork += BgwConsultaStock_DoWork;
             bgwConsultaStock.RunWorkerAsync();
-            // These are static and are reset only after the worker has started. Resetting them
-            // earlier keeps the worker from seeing a cancel left over from the last screen.
-            bCancelar = false;
-            iRespuesta = 0;
             tmrRespuesta.Enabled = true;
             tmrRespuesta.Interval = 1000;
             tmrRespuesta.Elapsed += TmrRespuesta_Elapsed;
@@ -115,18 +115,26 @@ namespace telrero.subFactura
             // again.
             if (iRespuesta < 3)
             {
-                using (var cnn = new MySqlConnection(bInicio.ConexionObdaRoSin))
+                // Without the server the screen still closes; the worker sees bCancelar and returns.
+                try
                 {
-                    cnn.Open();
-                    var cmd = new MySqlCommand();
-                    cmd.CommandTimeout = 0;
-                    cmd.Connection = cnn;
-                    cmd.CommandType = CommandType.Text;
-                    // Closes every request from this phone, not only the current one. The worker
-                    // loop sees bCancelar and returns.
-                    cmd.CommandText = "UPDATE consSolicitud SET Estado = " + 4 + " where IdCelular = " + bInicio.IdCelular.ToString();
-                    cmd.ExecuteNonQuery();
-                    cnn.Close();
+                    using (var cnn = new MySqlConnection(bInicio.ConexionObdaRoSin))
+                    {
+                        cnn.Open();
+                        var cmd = new MySqlCommand();
+                        cmd.CommandTimeout = 30;
+                        cmd.Connection = cnn;
+                        cmd.CommandType = CommandType.Text;
+                        // Closes every request from this phone, not only the current one. The worker
+                        // loop sees bCancelar and returns.
+                        cmd.CommandText = "UPDATE consSolicitud SET Estado = " + 4 + " where IdCelular = " + bInicio.IdCelular.ToString();
+                        cmd.ExecuteNonQuery();
+                        cnn.Close();
+                    }
+                }
+                catch (Exception exc)
+                {
+                    exc.ToString();
                 }
             }
             OnBackPressed();
@@ -148,6 +156,7 @@ namespace telrero.subFactura
                     cmd.CommandText = "Insert into consSolicitud(Estado,IdCelular,IdEmpresa,IdTipoSolicitud,Consulta)Values(1," + bInicio.IdCelular.ToString() +","+ bInicio.IdEmpresa.ToString() + ",1,@Consulta)";
                     cmd.Parameters.AddWithValue("@Consulta", iArticulo);
                     cmd.ExecuteNonQuery();
+                    long IdSolicitud = cmd.LastInsertedId;
                     iRespuesta = 1;
 
                     MySqlCommand cmdC;
@@ -158,6 +167,10 @@ namespace telrero.subFactura
                     {
                         if (bCancelar)
                         {
+                            // Leaving the screen closes this request.
+                            cmd.CommandText = "UPDATE consSolicitud SET Estado = 4 where IdSolicitud = @IdSolicitud";
+                            cmd.Parameters.AddWithValue("@IdSolicitud", IdSolicitud);
+                            cmd.ExecuteNonQuery();
                             cnn.Close();
                             return;
                         }
@@ -165,12 +178,13 @@ namespace telrero.subFactura
                         cmdC.CommandTimeout = 0;
                         cmdC.Connection = cnn;
                         cmdC.CommandType = CommandType.Text;
-                        // Picks up this phone's row once the office has received it (Estado 2) or
-                        // answered it (Estado 3 with a Respuesta). Rows already closed with Estado
-                        // 4 drop out, so an earlier request that was closed does not match again.
+                        // Picks up this request's row once the office has received it (Estado 2) or
+                        // answered it (Estado 3 with a Respuesta). An earlier request of this phone
+                        // left open does not match.
                         cmdC.CommandText= "Select IdSolicitud,Respuesta,Estado from consSolicitud where " +
                                           "((Estado = 3 AND Respuesta IS NOT NULL) or Estado = 2) and IdCelular = " + bInicio.IdCelular.ToString() +
-                                          " and IdEmpresa = " + bInicio.IdEmpresa.ToString();
+                                          " and IdEmpresa = " + bInicio.IdEmpresa.ToString() + " and IdSolicitud = @IdSolicitud";
+                        cmdC.Parameters.AddWithValue("@IdSolicitud", IdSolicitud);
                         dtDatos = new DataTable();
                         MySqlDataAdapter da = new MySqlDataAdapter();
                         da.SelectCommand = cmdC;
@@ -207,8 +221,10 @@ namespace telrero.subFactura
         }
         public override void OnBackPressed()
         {
-            // Stops the timer so its ticks do not post view updates after the screen closes.
+            // Stops the timer so its ticks do not post view updates after the screen closes, and
+            // the worker, which closes its request.
             tmrRespuesta.Enabled = false;
+            bCancelar = true;
             base.OnBackPressed();
         }
     }

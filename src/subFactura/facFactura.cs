@@ -189,9 +189,10 @@ namespace telrero.subFactura
         {
             if (bRespuesta)
             {
-                // The flag is cleared first so a second tick cannot call Finish again. The timer
-                // itself keeps running.
+                // The flag is cleared first so a second tick cannot call Finish again, and the timer
+                // stops with the screen.
                 bRespuesta = false;
+                tmrRespuestaUbicacion.Enabled = false;
                 bEscritorio.bPendientes = true;
                 this.Finish();
             }
@@ -538,12 +539,12 @@ namespace telrero.subFactura
                     oPedido.aDetallePedido[i].PorcentajeDescuento = bInicio.aArticulos[i].dDescuento;
                 }
 
+                bool bGuardado = false;
                 try
                 {
                     // "0" means the server did not keep the order. Any other reply is expected to
                     // be "date#time" of the saved order.
                     string sEjecuta = bEscritorio.servicio.GuardarPedido(oPedido).Trim();
-                    bool bGuardado = false;
 
                     if (!sEjecuta.Trim().Equals("0"))
                     {
@@ -608,14 +609,14 @@ namespace telrero.subFactura
                                         // on '#'. Index 5 is read as the stock value.
                                         string[] SProducto = carpincho.GetArticulos(Consulta)[0].ToString().Trim().Split('#');
                                         decimal dStockNuevo = Convert.ToDecimal(SProducto[5].ToString());
-                                        // Math.Round with no digits rounds to a whole number,
-                                        // using banker's rounding. For example, 10 − 2.5 = 7.5
-                                        // becomes 8, and 10 − 3.5 = 6.5 becomes 6.
-                                        dStockNuevo = Math.Round(dStockNuevo - bInicio.aArticulos[i].dCantidad);
+                                        // Fractional quantities are kept: 10 − 2.5 = 7.5. The
+                                        // value goes as a number, not as text in the device's
+                                        // culture.
+                                        dStockNuevo = dStockNuevo - bInicio.aArticulos[i].dCantidad;
                                         // The UPDATE is run through Query, which returns no rows.
                                         // ArticuloStock is therefore null, and whatever Update
                                         // does with it happens inside the try.
-                                        Articulos ArticuloStock = conect.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = ?", dStockNuevo.ToString(), bInicio.aArticulos[i].iArticulo).FirstOrDefault();
+                                        Articulos ArticuloStock = conect.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = ?", dStockNuevo, bInicio.aArticulos[i].iArticulo).FirstOrDefault();
                                         conect.conexion.Update(ArticuloStock);
                                     }
                                 }
@@ -690,8 +691,8 @@ namespace telrero.subFactura
                                         string Consulta = "SELECT StockActual FROM Articulos WHERE IdArticulo = " + bInicio.aArticulos[i].iArticulo;
                                         string[] SProducto = carpincho.GetArticulos(Consulta)[0].ToString().Trim().Split('#');
                                         decimal dStockNuevo = Convert.ToDecimal(SProducto[5].ToString());
-                                        dStockNuevo = Math.Round(dStockNuevo - bInicio.aArticulos[i].dCantidad);
-                                        Articulos ArticuloStock = conect.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = ?", dStockNuevo.ToString(), bInicio.aArticulos[i].iArticulo).FirstOrDefault();
+                                        dStockNuevo = dStockNuevo - bInicio.aArticulos[i].dCantidad;
+                                        Articulos ArticuloStock = conect.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = ?", dStockNuevo, bInicio.aArticulos[i].iArticulo).FirstOrDefault();
                                         conect.conexion.Update(ArticuloStock);
                                     }
                                 }
@@ -741,8 +742,7 @@ namespace telrero.subFactura
                     }
 
                     // The cart and customer are reset here, after printing and after the location
-                    // send has started. The location send reads aCliente after its await, so it
-                    // may see the new empty customer.
+                    // send has started. The location send took the customer before its await.
                     bInicio.aArticulos.Clear();
                     bInicio.aCliente = new Cliente();
                     bFinalizarFactura = true;
@@ -755,20 +755,26 @@ namespace telrero.subFactura
 
                     try
                     {
+                        // An order the server kept is not stored again as pending: the error of
+                        // the later step is shown.
+                        if (bGuardado) throw;
                         using (CarpinchoBD carpincho = new CarpinchoBD(""))
                         {
-                            // The fallback ignores the number computed earlier. It uses the
-                            // highest pending number plus 1, or 1 when no pending orders exist.
+                            // The fallback keeps the number computed earlier unless the highest
+                            // pending number is equal or higher, as the main pending path does.
                             string Sql = "SELECT NroFactura,IdEmpresa FROM PedidoPendiente order by NroFactura desc limit 1";
                             int icant = carpincho.GetPedidosPendiente(Sql).Count;
                             if (icant > 0)
                             {
                                 string[] sDetallePedido = carpincho.GetPedidosPendiente(Sql)[0].ToString().Trim().Split('#');
                                 icant = Convert.ToInt32(sDetallePedido[0]);
-                                UltimoNroFactura = icant;
-                                UltimoNroFactura = UltimoNroFactura + 1;
+                                if (icant >= UltimoNroFactura)
+                                {
+                                    UltimoNroFactura = icant;
+                                    UltimoNroFactura = UltimoNroFactura + 1;
+                                }
                             }
-                            else
+                            else if (UltimoNroFactura == 0)
                             {
                                 UltimoNroFactura = 1;
                             }
@@ -821,8 +827,8 @@ namespace telrero.subFactura
                                         string Consulta = "SELECT StockActual FROM Articulos WHERE IdArticulo = " + bInicio.aArticulos[i].iArticulo;
                                         string[] SProducto = carpincho.GetArticulos(Consulta)[0].ToString().Trim().Split('#');
                                         decimal dStockNuevo = Convert.ToDecimal(SProducto[5].ToString());
-                                        dStockNuevo = Math.Round(dStockNuevo - bInicio.aArticulos[i].dCantidad);
-                                        Articulos ArticuloStock = conect.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = ?", dStockNuevo.ToString(), bInicio.aArticulos[i].iArticulo).FirstOrDefault();
+                                        dStockNuevo = dStockNuevo - bInicio.aArticulos[i].dCantidad;
+                                        Articulos ArticuloStock = conect.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = ?", dStockNuevo, bInicio.aArticulos[i].iArticulo).FirstOrDefault();
                                         conect.conexion.Update(ArticuloStock);
                                     }
                                 }
@@ -879,6 +885,8 @@ namespace telrero.subFactura
         /// </summary>
         async void EnviarUbicacio()
         {
+            // The customer is taken before the await, because the caller resets it right after.
+            Cliente oCliente = bInicio.aCliente;
             try
             {
                 // The location request waits up to one minute. If the result is null, the property
@@ -896,10 +904,10 @@ namespace telrero.subFactura
                     cmd.CommandType = CommandType.Text;
                     cmd.CommandText = "Insert Into CelularesGEO (IdCelular,IdCliente,Latitud,Longitud,Motivo,Direccion,Fecha,Hora) values (@IdCelular,@IdCliente,@Latitud,@Longitud,'Pedido Enviado',@Direccion,@Fecha,@Hora)";
                     cmd.Parameters.AddWithValue("@IdCelular", bInicio.IdCelular.ToString());
-                    cmd.Parameters.AddWithValue("@IdCliente", bInicio.aCliente.iCliente.ToString());
+                    cmd.Parameters.AddWithValue("@IdCliente", oCliente.iCliente.ToString());
                     cmd.Parameters.AddWithValue("@Latitud", latitude.ToString());
                     cmd.Parameters.AddWithValue("@Longitud", longitude.ToString());
-                    cmd.Parameters.AddWithValue("@Direccion", bInicio.aCliente.sDireccion ?? "");
+                    cmd.Parameters.AddWithValue("@Direccion", oCliente.sDireccion ?? "");
                     // The office server reads dates day first, as the local pending orders keep them.
                     cmd.Parameters.AddWithValue("@Fecha", DateTime.Now.ToString("dd/MM/yyyy"));
                     cmd.Parameters.AddWithValue("@Hora", DateTime.Now.ToString("HH:mm:ss"));

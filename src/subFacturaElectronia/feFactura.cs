@@ -257,9 +257,19 @@ namespace telrero.subFacturaElectronia
             {
                 //Sacar guiones a cuil
                 string[] cuil = bInicio.aCliente.sCuit.Split('-');
-                string ncuil = cuil[0] + cuil[1] + cuil[2];
+                string ncuil = string.Concat(cuil);
                 //Mando a procesar factura Electronica
-                string sCae = bEscritorio.servicio.FacturaElectronica(oFe, ncuil, "sad").Trim();
+                string sCae;
+                try
+                {
+                    sCae = bEscritorio.servicio.FacturaElectronica(oFe, ncuil, "sad").Trim();
+                }
+                catch
+                {
+                    // Without the service, or with a reply that cannot be read, no invoice was
+                    // issued: the order is kept as pending.
+                    sCae = "0";
+                }
                 bool bCae = false;
                 // "0" means the service issued no invoice. Any other reply holds '#'-separated
                 // fields, date first and time second, which are used at 260.
@@ -318,10 +328,10 @@ namespace telrero.subFacturaElectronia
                                     // StockActual.
                                     string[] _datos1 = bd.GetArticulos(qry1)[0].ToString().Trim().Split('#');
                                     decimal sStock = Convert.ToDecimal((_datos1[5]).ToString());
-                                    // Math.Round rounds to a whole number using banker's rounding:
-                                    // 10 - 2.5 gives 8, and 10 - 1.5 also gives 8.
-                                    sStock = Math.Round(sStock - bInicio.aArticulos[i].dCantidad);
-                                    var p = bd1.conexion.Query<Articulos>("update Articulos set StockActual = '" + sStock + "' where IdArticulo = " + bInicio.aArticulos[i].iArticulo).FirstOrDefault();
+                                    // Fractional quantities are kept, 10 - 2.5 gives 7.5, and the
+                                    // value goes as a number, not as text in the device's culture.
+                                    sStock = sStock - bInicio.aArticulos[i].dCantidad;
+                                    var p = bd1.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = " + bInicio.aArticulos[i].iArticulo, sStock).FirstOrDefault();
                                     bd1.conexion.Update(p);
                                 }
                             }
@@ -395,8 +405,8 @@ namespace telrero.subFacturaElectronia
                                     string qry1 = "SELECT StockActual FROM Articulos WHERE IdArticulo = " + bInicio.aArticulos[i].iArticulo;
                                     string[] _datos1 = bd.GetArticulos(qry1)[0].ToString().Trim().Split('#');
                                     decimal sStock = Convert.ToDecimal((_datos1[5]).ToString());
-                                    sStock = Math.Round(sStock - bInicio.aArticulos[i].dCantidad);
-                                    var p = bd1.conexion.Query<Articulos>("update Articulos set StockActual = '" + sStock + "' where IdArticulo = " + bInicio.aArticulos[i].iArticulo).FirstOrDefault();
+                                    sStock = sStock - bInicio.aArticulos[i].dCantidad;
+                                    var p = bd1.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = " + bInicio.aArticulos[i].iArticulo, sStock).FirstOrDefault();
                                     bd1.conexion.Update(p);
                                 }
                             }

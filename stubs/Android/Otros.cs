@@ -295,12 +295,17 @@ namespace Xamarin.Essentials
 
     public static class Geolocation
     {
-        /// <summary>The device's location from the setting TELRERO_UBICACION ("lat;lng"); null without one.</summary>
+        /// <summary>The device's location from the setting TELRERO_UBICACION ("lat;lng"); null without one.
+        /// As a device's fix, it comes later, on another thread.</summary>
         public static Task<Location> GetLocationAsync(GeolocationRequest request)
         {
             string[] ubicacion = Dispositivo.Ubicacion;
-            return Task.FromResult(ubicacion == null ? null
-                : new Location(double.Parse(ubicacion[0], CultureInfo.InvariantCulture), double.Parse(ubicacion[1], CultureInfo.InvariantCulture)));
+            return Task.Run(async () =>
+            {
+                await Task.Delay(50);
+                return ubicacion == null ? null
+                    : new Location(double.Parse(ubicacion[0], CultureInfo.InvariantCulture), double.Parse(ubicacion[1], CultureInfo.InvariantCulture));
+            });
         }
     }
 }

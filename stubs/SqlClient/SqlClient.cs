@@ -70,6 +70,9 @@ namespace System.Data.SqlClient
             return locales.Any(l => string.Equals(l, nombre, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>Closing the connection before Commit rolls the transaction back, as SQL Server does.</summary>
+        public SqlTransaction BeginTransaction() => new SqlTransaction(Base.BeginTransaction());
+
         public void Close()
         {
             Base?.Dispose();
@@ -77,6 +80,13 @@ namespace System.Data.SqlClient
         }
 
         public void Dispose() => Close();
+    }
+
+    public class SqlTransaction
+    {
+        internal SqlTransaction(SqliteTransaction transaccion) { Base = transaccion; }
+        internal SqliteTransaction Base { get; }
+        public void Commit() => Base.Commit();
     }
 
     public class SqlParameter
@@ -108,6 +118,7 @@ namespace System.Data.SqlClient
         public SqlCommand(string cmdText, SqlConnection connection) { CommandText = cmdText; Connection = connection; }
 
         public SqlConnection Connection { get; set; }
+        public SqlTransaction Transaction { get; set; }
         public string CommandText { get; set; }
         public CommandType CommandType { get; set; } = CommandType.Text;
         public int CommandTimeout { get; set; }
@@ -131,6 +142,7 @@ namespace System.Data.SqlClient
         {
             if (Connection?.Base == null) throw new InvalidOperationException("ExecuteNonQuery requires an open and available Connection.");
             SqliteCommand comando = Connection.Base.CreateCommand();
+            comando.Transaction = Transaction?.Base;
             comando.CommandText = CommandType == CommandType.StoredProcedure
                 ? Procedimientos.Texto(CommandText, Parameters.Lista.Select(p => Traductor.Parametro(p.ParameterName)))
                 : Traductor.Sentencia(CommandText);
