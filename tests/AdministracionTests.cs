@@ -82,6 +82,13 @@ namespace telrero.Tests
             Dispositivo.Escribir("txtMesPC", "5");
             Dispositivo.Tocar("btnConfirmarPago");
             Assert.Equal("Error al cambiar el estado.", Aviso());
+
+            // Sin el servicio, el mismo aviso.
+            Dispositivo.Atras();
+            bEscritorio.servicio.Url = "http://127.0.0.1:9/ws/wsvalidcs.asmx";
+            Dispositivo.Tocar("btnCancelarPago");
+            Assert.Equal("Error al cambiar el estado.", Aviso());
+            Assert.Equal("En Processo", Texto("txtEstadoPC"));
         }
 
         [Fact]

@@ -327,6 +327,9 @@ namespace telrero.Tests
             OficinaLocal();
             Abrir<lrCaja>();
             Assert.Equal(2, Vista<Spinner>("spnUsuarios").Adapter.Count);
+            // Una búsqueda sin filtro de usuario no cambia el usuario de los turnos.
+            Dispositivo.Tocar("btnVerCaja");
+            Dispositivo.Atras();
 
             Dispositivo.Marcar("chbFiltroUsuario", true);
             Dispositivo.Marcar("chbTurno", true);
@@ -349,6 +352,13 @@ namespace telrero.Tests
             Assert.Equal(0, Vista<Spinner>("spnTrunos").Adapter.Count);
             Dispositivo.Tocar("btnVerCaja");
             Assert.Equal("Sin turnos para buscar", Aviso());
+
+            // En un teléfono que lee el mes primero, la fecha elegida se escribe día primero.
+            Dispositivo.Atras();
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            Dispositivo.Tocar("lblFechaHasta");
+            Dispositivo.Fecha(2026, 3, 15);
+            Assert.Equal("15/03/2026", Texto("lblFechaHasta"));
         }
 
         [Fact]

@@ -559,66 +559,78 @@ namespace telrero.subArticulos
                 this.spnMedida.Adapter = null;
                 Spinner spinner = (Spinner)sender;
 
-                using (var conex = new SqlConnection(conexion.cnnBaseActiva))
+                try
                 {
-                    conex.Open();
-
-                    string toast = Convert.ToString(spinner.GetItemAtPosition(e.Position));
-                    DataTable dt = new DataTable();
-
-                    SqlCommand cmd = new SqlCommand();
-                    cmd.Connection = conex;
-                    cmd.CommandType = CommandType.Text;
-
-                    SqlDataAdapter da = new SqlDataAdapter();
-
-                    cmd.CommandText = "Select IdGrupoMedidas,Nombre From GrupoMedidas where Nombre = @Nombre";
-                    cmd.Parameters.AddWithValue("@Nombre", toast);
-
-
-                    da.SelectCommand = cmd;
-                    da.Fill(dt);
-
-
-
-                    if (dt.Rows.Count > 0)
+                    using (var conex = new SqlConnection(conexion.cnnBaseActiva))
                     {
+                        conex.Open();
 
-                        SqlCommand cmdMedida = new SqlCommand();
-                        cmdMedida.Connection = conex;
-                        cmdMedida.CommandType = CommandType.Text;
-                        SqlDataAdapter daMedida = new SqlDataAdapter();
-                        IdGrupoMedidasElegido = Convert.ToInt32(dt.Rows[0]["IdGrupoMedidas"].ToString());
-                        cmdMedida.CommandText = "Select IdMedida,Medida,IdGrupo From Medidas where IdGrupo = @IdGrupo";
-                        cmdMedida.Parameters.AddWithValue("@IdGrupo", IdGrupoMedidasElegido);
-                        daMedida.SelectCommand = cmdMedida;
-                        daMedida.Fill(dtMedida);
-                        string sMedida = "";
-                        string sMedidaUltima = "-";
-                        for (int i = 0; i < dtMedida.Rows.Count; i++)
+                        string toast = Convert.ToString(spinner.GetItemAtPosition(e.Position));
+                        DataTable dt = new DataTable();
+
+                        SqlCommand cmd = new SqlCommand();
+                        cmd.Connection = conex;
+                        cmd.CommandType = CommandType.Text;
+
+                        SqlDataAdapter da = new SqlDataAdapter();
+
+                        cmd.CommandText = "Select IdGrupoMedidas,Nombre From GrupoMedidas where Nombre = @Nombre";
+                        cmd.Parameters.AddWithValue("@Nombre", toast);
+
+
+                        da.SelectCommand = cmd;
+                        da.Fill(dt);
+
+
+
+                        if (dt.Rows.Count > 0)
                         {
-                            if (i.Equals(0))
+
+                            SqlCommand cmdMedida = new SqlCommand();
+                            cmdMedida.Connection = conex;
+                            cmdMedida.CommandType = CommandType.Text;
+                            SqlDataAdapter daMedida = new SqlDataAdapter();
+                            IdGrupoMedidasElegido = Convert.ToInt32(dt.Rows[0]["IdGrupoMedidas"].ToString());
+                            cmdMedida.CommandText = "Select IdMedida,Medida,IdGrupo From Medidas where IdGrupo = @IdGrupo";
+                            cmdMedida.Parameters.AddWithValue("@IdGrupo", IdGrupoMedidasElegido);
+                            daMedida.SelectCommand = cmdMedida;
+                            daMedida.Fill(dtMedida);
+                            string sMedida = "";
+                            string sMedidaUltima = "-";
+                            for (int i = 0; i < dtMedida.Rows.Count; i++)
                             {
-                                sMedidaUltima = dtMedida.Rows[i]["Medida"].ToString();
-                                sMedida += dtMedida.Rows[i]["Medida"].ToString();
-                            }
-                            else
-                            {
-                                sMedida = sMedida + "|" + dtMedida.Rows[i]["Medida"].ToString();
+                                if (i.Equals(0))
+                                {
+                                    sMedidaUltima = dtMedida.Rows[i]["Medida"].ToString();
+                                    sMedida += dtMedida.Rows[i]["Medida"].ToString();
+                                }
+                                else
+                                {
+                                    sMedida = sMedida + "|" + dtMedida.Rows[i]["Medida"].ToString();
+                                }
+
                             }
 
+                            string[] lMedida = sMedida.Trim().Split('|');
+
+                            var adapterMedida = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lMedida);
+                            adapterMedida.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
+                            this.spnMedida.Adapter = adapterMedida;
+                            this.spnMedida.SetSelection(adapterMedida.GetPosition(sMedidaUltima));
                         }
 
-                        string[] lMedida = sMedida.Trim().Split('|');
 
-                        var adapterMedida = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lMedida);
-                        adapterMedida.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-                        this.spnMedida.Adapter = adapterMedida;
-                        this.spnMedida.SetSelection(adapterMedida.GetPosition(sMedidaUltima));
+                        conex.Close();
                     }
-
-
-                    conex.Close();
+                }
+                catch (Exception)
+                {
+                    Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
+                    Mensaje.sTitulo = "Error al conectarse con la base de datos";
+                    Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
+                    Mensaje p = new Mensaje();
+                    p.Show(tran, "dialog fragment");
+                    Mensaje.sMensaje = "";
                 }
 
 
@@ -987,8 +999,9 @@ namespace telrero.subArticulos
                             cmdMedida.Connection = conex;
                             cmdMedida.CommandType = CommandType.Text;
                             SqlDataAdapter daMedida = new SqlDataAdapter();
-                            cmdMedida.CommandText = "Select IdMedida FROM Medidas where Medida = @Medida";
+                            cmdMedida.CommandText = "Select IdMedida FROM Medidas where Medida = @Medida and IdGrupo = @IdGrupo";
                             cmdMedida.Parameters.AddWithValue("@Medida", this.spnMedida.SelectedItem.ToString());
+                            cmdMedida.Parameters.AddWithValue("@IdGrupo", IdGrupoMedidasElegido);
                             daMedida.SelectCommand = cmdMedida;
                             daMedida.Fill(dtRubro);
                             int iIdMedida = 0;
@@ -1114,7 +1127,7 @@ namespace telrero.subArticulos
                         else
                         {
 
-                            SqlConnection cnnUsuarios = new SqlConnection(conexion.cnnUsuariosActiva);
+                            using SqlConnection cnnUsuarios = new SqlConnection(conexion.cnnUsuariosActiva);
                             cnnUsuarios.Open();
 
                             int IDUsuario = bInicio.IdUsuario;
@@ -1289,8 +1302,9 @@ namespace telrero.subArticulos
                                 SqlDataAdapter daMedida = new SqlDataAdapter();
                                 dtRubro = new DataTable();
 
-                                cmdMedida.CommandText = "Select IdMedida FROM Medidas where Medida = @Medida";
+                                cmdMedida.CommandText = "Select IdMedida FROM Medidas where Medida = @Medida and IdGrupo = @IdGrupo";
                                 cmdMedida.Parameters.AddWithValue("@Medida", this.spnMedida.SelectedItem.ToString());
+                                cmdMedida.Parameters.AddWithValue("@IdGrupo", IdGrupoMedidasElegido);
                                 daMedida.SelectCommand = cmdMedida;
                                 daMedida.Fill(dtRubro);
                                 cmd.Parameters.Add("@IdMedida", System.Data.SqlDbType.Int).Value = Convert.ToInt32(dtRubro.Rows[0]["IdMedida"].ToString());
@@ -1352,7 +1366,8 @@ namespace telrero.subArticulos
                                 {
                                     Variables.Operacion = "Alta de artículo desde APP";
                                     Variables.Riesgo = 'A';
-                                    SqlDataAdapter adapterArticulo = new SqlDataAdapter("select top 1 idarticulo from articulos order by idarticulo desc", conexion.cnnBase);
+                                    SqlDataAdapter adapterArticulo = new SqlDataAdapter("select top 1 idarticulo from articulos where CodigoArticulo = @CodigoArticulo order by idarticulo desc", conexion.cnnBaseActiva);
+                                    adapterArticulo.SelectCommand.Parameters.AddWithValue("@CodigoArticulo", this.txtCodigoArticulo.Text.ToUpper());
                                     DataTable tablaArticulo = new DataTable();
                                     adapterArticulo.Fill(tablaArticulo);
                                     int IdArticulo = Convert.ToInt32(tablaArticulo.Rows[0]["IdArticulo"].ToString());

@@ -43,6 +43,7 @@ namespace telrero.subChat
             // Create your application here
             SetContentView(Resource.Layout.cChatPagosComprobante);
             view = FindViewById<ImageView>(Resource.Id.img_view);
+            view.Touch += Img_test_Touch;
 
             try
             {

@@ -91,7 +91,15 @@ namespace telrero.subChat
                 return;
             }
             lUltimoClick = SystemClock.ElapsedRealtime();
-            string q = bEscritorio.servicio.ConfirmarPago("0#"+ cChatDetalleEmpresa.CuitEmpresaSeleccionada + "#" + txtMes.Text);
+            string q = "";
+            try
+            {
+                q = bEscritorio.servicio.ConfirmarPago("0#"+ cChatDetalleEmpresa.CuitEmpresaSeleccionada + "#" + txtMes.Text);
+            }
+            catch (Exception ex)
+            {
+                ex.ToString();
+            }
             if (q == "1")
             {
                 Mensaje.sTipoMensaje = System.Convert.ToString(Mensaje.Icono.INFO);
@@ -122,7 +130,15 @@ namespace telrero.subChat
                 return;
             }
             lUltimoClick = SystemClock.ElapsedRealtime();
-            string q = bEscritorio.servicio.ConfirmarPago("2#" + cChatDetalleEmpresa.CuitEmpresaSeleccionada + "#" + txtMes.Text);
+            string q = "";
+            try
+            {
+                q = bEscritorio.servicio.ConfirmarPago("2#" + cChatDetalleEmpresa.CuitEmpresaSeleccionada + "#" + txtMes.Text);
+            }
+            catch (Exception ex)
+            {
+                ex.ToString();
+            }
             if (q == "1")
             {
                 Mensaje.sTipoMensaje = System.Convert.ToString(Mensaje.Icono.INFO);
@@ -153,7 +169,15 @@ namespace telrero.subChat
                 return;
             }
             lUltimoClick = SystemClock.ElapsedRealtime();
-            string q = bEscritorio.servicio.ConfirmarPago("1#" + cChatDetalleEmpresa.CuitEmpresaSeleccionada + "#" + txtMes.Text);
+            string q = "";
+            try
+            {
+                q = bEscritorio.servicio.ConfirmarPago("1#" + cChatDetalleEmpresa.CuitEmpresaSeleccionada + "#" + txtMes.Text);
+            }
+            catch (Exception ex)
+            {
+                ex.ToString();
+            }
             if (q == "1")
             {
                 Mensaje.sTipoMensaje = System.Convert.ToString(Mensaje.Icono.INFO);

@@ -292,7 +292,9 @@ namespace telrero.subLocalRemoto
                 // A shift is listed if it started or closed inside the chosen date range, so
                 // shifts that straddle either boundary are included. Newest shifts come first.
                 cmdSelectServidor1.CommandText = "SELECT IdInicioCierre,Inicio,(cast(FechaInicio as varchar)+ ' ' +  cast(CONVERT(VARCHAR(8), horainicio, 108) as varchar)+ ' / ' + cast(FECHACIERRE as varchar) + ' ' +  cast(CONVERT(VARCHAR(8), HORACIERRE, 108) as varchar)) as Fecha  FROM CajaInicioCierre WHERE  Usuario = @Usuario and ((FechaInicio >= @FechaDesde AND FechaInicio <= @FechaHasta)  or (FECHACIERRE >= @FechaDesde AND FECHACIERRE <= @FechaHasta)) ORDER BY IdInicioCierre DESC";
-                cmdSelectServidor1.Parameters.AddWithValue("@Usuario", (object)sUsuario ?? DBNull.Value);
+                // The user is the one the spinner shows: sUsuario is cleared by a search without the
+                // user filter.
+                cmdSelectServidor1.Parameters.AddWithValue("@Usuario", (object)spnUsuarios.SelectedItem?.ToString() ?? DBNull.Value);
                 // The dates are passed as the label text in dd/MM/yyyy form, so the server has to
                 // read that format for the comparison to work.
                 cmdSelectServidor1.Parameters.AddWithValue("@FechaDesde", (object)lblFechaDesde.Text ?? DBNull.Value);
@@ -377,9 +379,8 @@ namespace telrero.subLocalRemoto
 
                 case DATE_DIALOG:
                    
-                    // OnCreateDialog runs through the managed ShowDialog mechanism, which may
-                    // reuse the dialog, so the values read from the label may only apply the first
-                    // time it is shown.
+                    // OnCreateDialog runs through the managed ShowDialog mechanism, which reuses
+                    // the dialog: OnPrepareDialog sets the tapped label's values each time.
                     DatePickerDialog DatePickerDialog = new DatePickerDialog(this, this, Año, Mes, Dia);
                     return DatePickerDialog;
                 case TIME_DIALOG:
@@ -390,6 +391,15 @@ namespace telrero.subLocalRemoto
                 default:
                     return null;
             }
+        }
+
+        protected override void OnPrepareDialog(int id, Dialog dialog)
+        {
+            base.OnPrepareDialog(id, dialog);
+            if (id == DATE_DIALOG)
+                ((DatePickerDialog)dialog).UpdateDate(Año, Mes, Dia);
+            else if (id == TIME_DIALOG)
+                ((TimePickerDialog)dialog).UpdateTime(Hora, Minutos);
         }
 
         /// <summary>
@@ -421,14 +431,13 @@ namespace telrero.subLocalRemoto
                 Año = year;
                 if (!DesdeHasta)
                 { 
-                    // The day/month/year string is parsed with the current culture, then rewritten
-                    // as dd/MM/yyyy. For example, 5, 3 and 2024 give 05/03/2024 when the culture
-                    // reads day first.
-                    lblFechaDesde.Text = Convert.ToString(Convert.ToDateTime($"{Dia}/{Mes}/{Año}").ToString("dd/MM/yyyy"));
+                    // The picked day, month and year are written as dd/MM/yyyy whatever order the
+                    // device's culture reads. For example, 5, 3 and 2024 give 05/03/2024.
+                    lblFechaDesde.Text = Convert.ToString(new DateTime(Año, Mes, Dia).ToString("dd/MM/yyyy"));
                 }
                 else
                 {
-                    lblFechaHasta.Text = Convert.ToString(Convert.ToDateTime($"{Dia}/{Mes}/{Año}").ToString("dd/MM/yyyy"));
+                    lblFechaHasta.Text = Convert.ToString(new DateTime(Año, Mes, Dia).ToString("dd/MM/yyyy"));
                 }
 
           

@@ -65,7 +65,7 @@ namespace Android.App
 
         public void RunOnUiThread(Action action) => Dispositivo.EnUi(action);
 
-        /// <summary>Managed dialogs: OnCreateDialog runs the first time an id is shown only.</summary>
+        /// <summary>Managed dialogs: OnCreateDialog runs the first time an id is shown only, OnPrepareDialog every time.</summary>
         public void ShowDialog(int id)
         {
             if (!dialogosGestionados.TryGetValue(id, out Dialog dialogo))
@@ -73,10 +73,13 @@ namespace Android.App
                 dialogo = OnCreateDialog(id);
                 dialogosGestionados[id] = dialogo;
             }
+            if (dialogo != null) OnPrepareDialog(id, dialogo);
             dialogo?.Show();
         }
 
         protected virtual Dialog OnCreateDialog(int id) => null;
+
+        protected virtual void OnPrepareDialog(int id, Dialog dialog) { }
 
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) => Dispositivo.Dibujable(id);
     }
@@ -108,6 +111,11 @@ namespace Android.App
         public int Mes { get; private set; }
         public int Dia { get; private set; }
 
+        public void UpdateDate(int year, int month, int dayOfMonth)
+        {
+            Año = year; Mes = month; Dia = dayOfMonth;
+        }
+
         /// <summary>The person picks a date: the listener is told and the picker closes.</summary>
         public void Elegir(int año, int mes, int dia)
         {
@@ -134,6 +142,11 @@ namespace Android.App
 
         public int Hora { get; private set; }
         public int Minuto { get; private set; }
+
+        public void UpdateTime(int hourOfDay, int minute)
+        {
+            Hora = hourOfDay; Minuto = minute;
+        }
 
         public void Elegir(int hora, int minuto)
         {
