@@ -559,78 +559,79 @@ namespace telrero.subArticulos
                 this.spnMedida.Adapter = null;
                 Spinner spinner = (Spinner)sender;
 
-                try
+                using (var conex = new SqlConnection(conexion.cnnBaseActiva))
                 {
-                    using (var conex = new SqlConnection(conexion.cnnBaseActiva))
+                    try
                     {
                         conex.Open();
+                    }
+                    catch (Exception)
+                    {
+                        Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
+                        Mensaje.sTitulo = "Error al conectarse con la base de datos";
+                        Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
+                        Mensaje p = new Mensaje();
+                        p.Show(tran, "dialog fragment");
+                        Mensaje.sMensaje = "";
+                        return;
+                    }
 
-                        string toast = Convert.ToString(spinner.GetItemAtPosition(e.Position));
-                        DataTable dt = new DataTable();
+                    string toast = Convert.ToString(spinner.GetItemAtPosition(e.Position));
+                    DataTable dt = new DataTable();
 
-                        SqlCommand cmd = new SqlCommand();
-                        cmd.Connection = conex;
-                        cmd.CommandType = CommandType.Text;
+                    SqlCommand cmd = new SqlCommand();
+                    cmd.Connection = conex;
+                    cmd.CommandType = CommandType.Text;
 
-                        SqlDataAdapter da = new SqlDataAdapter();
+                    SqlDataAdapter da = new SqlDataAdapter();
 
-                        cmd.CommandText = "Select IdGrupoMedidas,Nombre From GrupoMedidas where Nombre = @Nombre";
-                        cmd.Parameters.AddWithValue("@Nombre", toast);
-
-
-                        da.SelectCommand = cmd;
-                        da.Fill(dt);
+                    cmd.CommandText = "Select IdGrupoMedidas,Nombre From GrupoMedidas where Nombre = @Nombre";
+                    cmd.Parameters.AddWithValue("@Nombre", toast);
 
 
+                    da.SelectCommand = cmd;
+                    da.Fill(dt);
 
-                        if (dt.Rows.Count > 0)
+
+
+                    if (dt.Rows.Count > 0)
+                    {
+
+                        SqlCommand cmdMedida = new SqlCommand();
+                        cmdMedida.Connection = conex;
+                        cmdMedida.CommandType = CommandType.Text;
+                        SqlDataAdapter daMedida = new SqlDataAdapter();
+                        IdGrupoMedidasElegido = Convert.ToInt32(dt.Rows[0]["IdGrupoMedidas"].ToString());
+                        cmdMedida.CommandText = "Select IdMedida,Medida,IdGrupo From Medidas where IdGrupo = @IdGrupo";
+                        cmdMedida.Parameters.AddWithValue("@IdGrupo", IdGrupoMedidasElegido);
+                        daMedida.SelectCommand = cmdMedida;
+                        daMedida.Fill(dtMedida);
+                        string sMedida = "";
+                        string sMedidaUltima = "-";
+                        for (int i = 0; i < dtMedida.Rows.Count; i++)
                         {
-
-                            SqlCommand cmdMedida = new SqlCommand();
-                            cmdMedida.Connection = conex;
-                            cmdMedida.CommandType = CommandType.Text;
-                            SqlDataAdapter daMedida = new SqlDataAdapter();
-                            IdGrupoMedidasElegido = Convert.ToInt32(dt.Rows[0]["IdGrupoMedidas"].ToString());
-                            cmdMedida.CommandText = "Select IdMedida,Medida,IdGrupo From Medidas where IdGrupo = @IdGrupo";
-                            cmdMedida.Parameters.AddWithValue("@IdGrupo", IdGrupoMedidasElegido);
-                            daMedida.SelectCommand = cmdMedida;
-                            daMedida.Fill(dtMedida);
-                            string sMedida = "";
-                            string sMedidaUltima = "-";
-                            for (int i = 0; i < dtMedida.Rows.Count; i++)
+                            if (i.Equals(0))
                             {
-                                if (i.Equals(0))
-                                {
-                                    sMedidaUltima = dtMedida.Rows[i]["Medida"].ToString();
-                                    sMedida += dtMedida.Rows[i]["Medida"].ToString();
-                                }
-                                else
-                                {
-                                    sMedida = sMedida + "|" + dtMedida.Rows[i]["Medida"].ToString();
-                                }
-
+                                sMedidaUltima = dtMedida.Rows[i]["Medida"].ToString();
+                                sMedida += dtMedida.Rows[i]["Medida"].ToString();
+                            }
+                            else
+                            {
+                                sMedida = sMedida + "|" + dtMedida.Rows[i]["Medida"].ToString();
                             }
 
-                            string[] lMedida = sMedida.Trim().Split('|');
-
-                            var adapterMedida = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lMedida);
-                            adapterMedida.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-                            this.spnMedida.Adapter = adapterMedida;
-                            this.spnMedida.SetSelection(adapterMedida.GetPosition(sMedidaUltima));
                         }
 
+                        string[] lMedida = sMedida.Trim().Split('|');
 
-                        conex.Close();
+                        var adapterMedida = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lMedida);
+                        adapterMedida.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
+                        this.spnMedida.Adapter = adapterMedida;
+                        this.spnMedida.SetSelection(adapterMedida.GetPosition(sMedidaUltima));
                     }
-                }
-                catch (Exception)
-                {
-                    Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
-                    Mensaje.sTitulo = "Error al conectarse con la base de datos";
-                    Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                    Mensaje p = new Mensaje();
-                    p.Show(tran, "dialog fragment");
-                    Mensaje.sMensaje = "";
+
+
+                    conex.Close();
                 }
 
 

@@ -774,10 +774,6 @@ namespace telrero.subFactura
                                     UltimoNroFactura = UltimoNroFactura + 1;
                                 }
                             }
-                            else if (UltimoNroFactura == 0)
-                            {
-                                UltimoNroFactura = 1;
-                            }
 
                             NroFactura = UltimoNroFactura;
                             PedidoPendiente oPendiente = new PedidoPendiente();
