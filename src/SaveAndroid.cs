@@ -14,10 +14,9 @@ namespace telrero
     {
         public void SaveAndView(string fileName, String contentType, MemoryStream stream, AppCompatActivity activity)
         {
-            string exception = null;
-            exception = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+            string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 
-            OSFile directory = new OSFile(exception + "/Facturas");
+            OSFile directory = new OSFile(path + "/Facturas");
             directory.Mkdir();
             OSFile file = new OSFile(directory, fileName);
             if (file.Exists())
