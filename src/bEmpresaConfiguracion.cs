@@ -158,7 +158,7 @@ namespace telrero
                 bInicio.ServidorWebService = 2;
                 using (CarpinchoBD conexion = new CarpinchoBD(""))
                 {
-                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set ServidorWebService = " + bInicio.ServidorWebService.ToString(), new object[0]).FirstOrDefault<Celular>();
+                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set ServidorWebService = " + bInicio.ServidorWebService.ToString()).FirstOrDefault();
                     conexion.conexion1.Update(vCelular);
                 }
                 bEscritorio.servicio.Url = "http://ws.validacion.example/ws/wsvalidcs.asmx";
@@ -173,7 +173,7 @@ namespace telrero
                 bInicio.ServidorWebService = 1;
                 using (CarpinchoBD conexion = new CarpinchoBD(""))
                 {
-                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set ServidorWebService = " + bInicio.ServidorWebService.ToString(), new object[0]).FirstOrDefault<Celular>();
+                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set ServidorWebService = " + bInicio.ServidorWebService.ToString()).FirstOrDefault();
                     conexion.conexion1.Update(vCelular);
                 }
                 bEscritorio.servicio.Url = "http://ws.validacion.example/ws/wsvalidcs.asmx";
@@ -192,7 +192,7 @@ namespace telrero
                     {
                         iPuntoDecimal = 1;
                     }
-                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set PuntoDecimal = " + iPuntoDecimal.ToString(), new object[0]).FirstOrDefault<Celular>();
+                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set PuntoDecimal = " + iPuntoDecimal.ToString()).FirstOrDefault();
                     conexion.conexion1.Update(vCelular);
                     bInicio.PuntoDecimal = chbPuntoDecimal.Checked;
                 }
@@ -211,12 +211,12 @@ namespace telrero
             {
                 using (CarpinchoBD conexion = new CarpinchoBD(""))
                 {
-                    int iPuntoDecimal = 0;
+                    int iPrecioLista2Activo = 0;
                     if (chbPrecioLista2Activo.Checked)
                     {
-                        iPuntoDecimal = 1;
+                        iPrecioLista2Activo = 1;
                     }
-                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set PrecioLista2Activo = " + iPuntoDecimal.ToString(), new object[0]).FirstOrDefault<Celular>();
+                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set PrecioLista2Activo = " + iPrecioLista2Activo.ToString()).FirstOrDefault();
                     conexion.conexion1.Update(vCelular);
                     bInicio.PrecioLista2Activo = chbPrecioLista2Activo.Checked;
                 }
@@ -320,7 +320,7 @@ namespace telrero
                     {
                         iSepararArticulosVenta = 1;
                     }
-                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set SepararArticulosVenta = " + iSepararArticulosVenta.ToString(), new object[0]).FirstOrDefault<Celular>();
+                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set SepararArticulosVenta = " + iSepararArticulosVenta.ToString()).FirstOrDefault();
                     conexion.conexion1.Update(vCelular);
                     bInicio.SepararArticulosVenta = chbArticulosSeparados.Checked;
                 }
@@ -389,13 +389,12 @@ namespace telrero
                 {
                     sCuit = sCuit + "-";
                 }
-                sCuit = sCuit + (bInicio.CuitEmpresa[i]).ToString();
+                sCuit = sCuit + bInicio.CuitEmpresa[i].ToString();
             }
             string sResul = bEscritorio.servicio.ConsultarIpPublica("1" + "#" + sCuit + "#" + txtContraseña.Text);
             if(sResul != "0")
             {
                 string[] sDato = sResul.Split('#');
-                int iIp = ((object)(sDato[0])).ToString().Length;
                 bInicio.IpPublica = sDato[0];
                 Variables.ConexioLocalActiva = false;
                 conexion.conexion();
@@ -408,31 +407,30 @@ namespace telrero
                         {
                             conexionEmpresa.Open();
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
-                            string sErr = ((object)ex).ToString();
                             ResultadoPrueba = 4;
                             return;
                         }
 
                         //Verificar
-                        SqlCommand SelectCommand2 = new SqlCommand();
-                        SelectCommand2.Connection = conexionEmpresa;
-                        SelectCommand2.CommandType = CommandType.Text;
+                        SqlCommand cmd = new SqlCommand();
+                        cmd.Connection = conexionEmpresa;
+                        cmd.CommandType = CommandType.Text;
 
-                        DataTable t2 = new DataTable();
-                        SqlDataAdapter a2 = new SqlDataAdapter();
+                        DataTable dtConsulta = new DataTable();
+                        SqlDataAdapter adpConsulta = new SqlDataAdapter();
 
-                        ((SqlCommand)SelectCommand2).CommandText = "Select CodigoSincronizacion,IdCelular,IdEmpresa,Marca,Modelo,Identificacion,Usado FROM CelularesApp where Terminal = 1 and IdCelular = @IdCelular";
-                        SelectCommand2.Parameters.AddWithValue("@IdCelular", bInicio.IdCelular.ToString());
-                        a2.SelectCommand = SelectCommand2;
+                        cmd.CommandText = "Select CodigoSincronizacion,IdCelular,IdEmpresa,Marca,Modelo,Identificacion,Usado FROM CelularesApp where Terminal = 1 and IdCelular = @IdCelular";
+                        cmd.Parameters.AddWithValue("@IdCelular", bInicio.IdCelular.ToString());
+                        adpConsulta.SelectCommand = cmd;
 
-                        int x2 = a2.Fill(t2);
-                        if (x2 > 0)
+                        int Resultado = adpConsulta.Fill(dtConsulta);
+                        if (Resultado > 0)
                         {
                             using (CarpinchoBD conexion = new CarpinchoBD(""))
                             {
-                                Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set IpPublica = ?", new object[] { bInicio.IpPublica }).FirstOrDefault<Celular>();
+                                Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set IpPublica = ?", bInicio.IpPublica).FirstOrDefault();
                                 conexion.conexion1.Update(vCelular);
                                 ResultadoPrueba = 1;
                             }
@@ -445,9 +443,8 @@ namespace telrero
                             ResultadoPrueba = 2;
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
-                        string sErr = ((object)ex).ToString();
                         ResultadoPrueba = 3;
                     }
                     conexionEmpresa.Close();
@@ -469,7 +466,7 @@ namespace telrero
                     {
                         iImprimirComprobantes = 1;
                     }
-                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set ImprimirComprobante = " + iImprimirComprobantes.ToString(), new object[0]).FirstOrDefault<Celular>();
+                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set ImprimirComprobante = " + iImprimirComprobantes.ToString()).FirstOrDefault();
                     conexion.conexion1.Update(vCelular);
                     bInicio.ImprimirComprobantes = chbImprimirComprobante.Checked;
                 }
@@ -517,24 +514,24 @@ namespace telrero
                 try
                 {
                     conexionEmpresa.Open();
-                    SqlCommand SelectCommand2 = new SqlCommand();
-                    SelectCommand2.Connection = conexionEmpresa;
-                    SelectCommand2.CommandType = CommandType.Text;
+                    SqlCommand cmd = new SqlCommand();
+                    cmd.Connection = conexionEmpresa;
+                    cmd.CommandType = CommandType.Text;
 
-                    DataTable t2 = new DataTable();
-                    SqlDataAdapter a2 = new SqlDataAdapter();
+                    DataTable dtConsulta = new DataTable();
+                    SqlDataAdapter adpConsulta = new SqlDataAdapter();
 
-                    int x2 = 0;
-                    ((SqlCommand)SelectCommand2).CommandText = "Select CodigoSincronizacion,IdCelular,IdEmpresa,Marca,Modelo,Identificacion,Usado FROM CelularesApp where Terminal = 1 and IdCelular = @IdCelular";
-                    SelectCommand2.Parameters.AddWithValue("@IdCelular", bInicio.IdCelular.ToString());
-                    a2.SelectCommand = SelectCommand2;
+                    int Resultado = 0;
+                    cmd.CommandText = "Select CodigoSincronizacion,IdCelular,IdEmpresa,Marca,Modelo,Identificacion,Usado FROM CelularesApp where Terminal = 1 and IdCelular = @IdCelular";
+                    cmd.Parameters.AddWithValue("@IdCelular", bInicio.IdCelular.ToString());
+                    adpConsulta.SelectCommand = cmd;
 
-                    x2 = a2.Fill(t2);
-                    if (x2 > 0)
+                    Resultado = adpConsulta.Fill(dtConsulta);
+                    if (Resultado > 0)
                     {
                         using (CarpinchoBD conexion = new CarpinchoBD(""))
                         {
-                            Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set IpServidor = ?", new object[] { Variables.NombreServidor }).FirstOrDefault<Celular>();
+                            Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set IpServidor = ?", Variables.NombreServidor).FirstOrDefault();
                             conexion.conexion1.Update(vCelular);
                             bInicio.IpServidor = Variables.NombreServidor;
                             ResultadoPrueba = 1;
@@ -548,9 +545,8 @@ namespace telrero
                         ResultadoPrueba = 2;
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string sErr = ((object)ex).ToString();
                     bInicio.IpServidor = "-";
                     Variables.NombreServidor = "";
                     conexion.conexion();
@@ -584,7 +580,7 @@ namespace telrero
                     {
                         iBusquedaNumerico = 1;
                     }
-                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set TecladoNumerico = " + iBusquedaNumerico.ToString(), new object[0]).FirstOrDefault<Celular>();
+                    Celular vCelular = conexion.conexion1.Query<Celular>("update Configuracion set TecladoNumerico = " + iBusquedaNumerico.ToString()).FirstOrDefault();
                     conexion.conexion1.Update(vCelular);
                     bInicio.TecladoNumerico = chbBusquedaNumerico.Checked;
                 }
