@@ -170,8 +170,8 @@ namespace telrero
                         {
                             try
                             {
-                                string count = bEscritorio.servicio.ValidarDescarga(bInicio.CuitEmpresa + bInicio.CodigoSincronizacion + "#" + bInicio.IdEmpresa.ToString());
-                                string[] empresa = count.Trim().Split(Convert.ToChar("#"));
+                                string sRespuesta = bEscritorio.servicio.ValidarDescarga(bInicio.CuitEmpresa + bInicio.CodigoSincronizacion + "#" + bInicio.IdEmpresa.ToString());
+                                string[] empresa = sRespuesta.Trim().Split(Convert.ToChar("#"));
 
                                 if (empresa[0] != "0")
                                 {

@@ -174,8 +174,7 @@ namespace telrero
             tmrActualizacionBD.Interval = 500; tmrActualizacionBD.Elapsed += TmrActualizacionBD_Elapsed;
             
             bActualizacionBD = false;
-            System.ComponentModel.BackgroundWorker bgwActualizacionBD;
-            bgwActualizacionBD = new System.ComponentModel.BackgroundWorker();
+            System.ComponentModel.BackgroundWorker bgwActualizacionBD = new System.ComponentModel.BackgroundWorker();
             bgwActualizacionBD.DoWork += BgwActualizacionBD_DoWork;
             bgwActualizacionBD.RunWorkerAsync();
             #endregion
@@ -316,9 +315,9 @@ namespace telrero
 
                             }
                         }
-                        catch (Exception i)
+                        catch (Exception ex)
                         {
-                            i.ToString();
+                            ex.ToString();
                         }
                         #endregion
                     }

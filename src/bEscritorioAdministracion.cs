@@ -162,9 +162,9 @@ namespace telrero
 
                 string[] words = sActivos.Split('#');
 
-                lblActivos.Text = words[0].ToString();
-                lblMas1mes.Text = words[1].ToString();
-                lblInactivos.Text = words[2].ToString();
+                lblActivos.Text = words[0];
+                lblMas1mes.Text = words[1];
+                lblInactivos.Text = words[2];
 
             }
             catch

@@ -131,9 +131,8 @@ namespace telrero
                         Mensaje.sMensaje = "";
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string strErrorLoad = ex.ToString();
                     Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                     Mensaje.sTitulo = "Error en la conexión.";
                     FragmentTransaction transaction = FragmentManager.BeginTransaction();
