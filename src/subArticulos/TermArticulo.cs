@@ -202,9 +202,9 @@ namespace telrero.subArticulos
                                 }
                             }
 
-                            string[] dtProveedorRazonSocial = sProveedores.Trim().Split('|');
+                            string[] lProveedores = sProveedores.Trim().Split('|');
 
-                            var adapterProveedor = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, dtProveedorRazonSocial);
+                            var adapterProveedor = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lProveedores);
                             adapterProveedor.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
                             this.spnProveedores.Adapter = adapterProveedor;
                             this.spnProveedores.SetSelection(adapterProveedor.GetPosition(TermBusqueda.dtBuscarArticulo.Rows[TermBusqueda.iPosArticulo]["RazonSocial"].ToString()));
@@ -235,7 +235,7 @@ namespace telrero.subArticulos
                             var adapterIVA = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lIVA);
                             adapterIVA.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
                             this.spnIVA.Adapter = adapterIVA;
-                            this.spnIVA.SetSelection(Convert.ToInt32(adapterIVA.GetPosition(TermBusqueda.dtBuscarArticulo.Rows[TermBusqueda.iPosArticulo]["IVA"].ToString())));
+                            this.spnIVA.SetSelection(adapterIVA.GetPosition(TermBusqueda.dtBuscarArticulo.Rows[TermBusqueda.iPosArticulo]["IVA"].ToString()));
 
 
                             SqlCommand cmdGrupoMedida = new SqlCommand();
@@ -264,7 +264,7 @@ namespace telrero.subArticulos
                             var adapterGrupoMedida = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lGrupoMedida);
                             adapterGrupoMedida.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
                             this.spnGrupóMedida.Adapter = adapterGrupoMedida;
-                            this.spnGrupóMedida.SetSelection(Convert.ToInt32(adapterGrupoMedida.GetPosition(TermBusqueda.dtBuscarArticulo.Rows[TermBusqueda.iPosArticulo]["Nombre"].ToString())));
+                            this.spnGrupóMedida.SetSelection(adapterGrupoMedida.GetPosition(TermBusqueda.dtBuscarArticulo.Rows[TermBusqueda.iPosArticulo]["Nombre"].ToString()));
 
                             SqlCommand cmdMedida = new SqlCommand();
                             cmdMedida.Connection = conex;
@@ -403,9 +403,9 @@ namespace telrero.subArticulos
                                 }
                             }
 
-                            string[] dtProveedorRazonSocial = sProveedores.Trim().Split('|');
+                            string[] lProveedores = sProveedores.Trim().Split('|');
 
-                            var adapterProveedor = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, dtProveedorRazonSocial);
+                            var adapterProveedor = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lProveedores);
                             adapterProveedor.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
                             this.spnProveedores.Adapter = adapterProveedor;
                             this.spnProveedores.SetSelection(adapterProveedor.GetPosition("Proveedor 0"));
@@ -436,7 +436,7 @@ namespace telrero.subArticulos
                             var adapterIVA = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lIVA);
                             adapterIVA.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
                             this.spnIVA.Adapter = adapterIVA;
-                            this.spnIVA.SetSelection(Convert.ToInt32(adapterIVA.GetPosition("21%")));
+                            this.spnIVA.SetSelection(adapterIVA.GetPosition("21%"));
 
                             SqlCommand cmdGrupoMedida = new SqlCommand();
                             cmdGrupoMedida.Connection = conex;
@@ -468,7 +468,7 @@ namespace telrero.subArticulos
                             var adapterGrupoMedida = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lGrupoMedida);
                             adapterGrupoMedida.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
                             this.spnGrupóMedida.Adapter = adapterGrupoMedida;
-                            this.spnGrupóMedida.SetSelection(Convert.ToInt32(adapterGrupoMedida.GetPosition(sGrupoMedidaElegido)));
+                            this.spnGrupóMedida.SetSelection(adapterGrupoMedida.GetPosition(sGrupoMedidaElegido));
 
                             SqlCommand cmdMedida = new SqlCommand();
                             cmdMedida.Connection = conex;
@@ -539,8 +539,8 @@ namespace telrero.subArticulos
                  Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                   Mensaje.sTitulo = "Error al conectarse con la base de datos";
                   Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                  Mensaje p = new Mensaje();
-                  p.Show(tran, "dialog fragment");
+                  Mensaje mensaje = new Mensaje();
+                  mensaje.Show(tran, "dialog fragment");
                   Mensaje.sMensaje = ""; 
             }
                 bAlta = false;
@@ -570,13 +570,13 @@ namespace telrero.subArticulos
                         Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                         Mensaje.sTitulo = "Error al conectarse con la base de datos";
                         Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                        Mensaje p = new Mensaje();
-                        p.Show(tran, "dialog fragment");
+                        Mensaje mensaje = new Mensaje();
+                        mensaje.Show(tran, "dialog fragment");
                         Mensaje.sMensaje = "";
                         return;
                     }
 
-                    string toast = Convert.ToString(spinner.GetItemAtPosition(e.Position));
+                    string sNombreGrupo = Convert.ToString(spinner.GetItemAtPosition(e.Position));
                     DataTable dt = new DataTable();
 
                     SqlCommand cmd = new SqlCommand();
@@ -586,7 +586,7 @@ namespace telrero.subArticulos
                     SqlDataAdapter da = new SqlDataAdapter();
 
                     cmd.CommandText = "Select IdGrupoMedidas,Nombre From GrupoMedidas where Nombre = @Nombre";
-                    cmd.Parameters.AddWithValue("@Nombre", toast);
+                    cmd.Parameters.AddWithValue("@Nombre", sNombreGrupo);
 
 
                     da.SelectCommand = cmd;
@@ -682,99 +682,99 @@ namespace telrero.subArticulos
                     }
                     else if (bFormularioAlta == "Familia")
                     {
-                        string sRubros = "";
+                        string sFamilias = "";
                         for (int i = 0; i < dtFamilia.Rows.Count; i++)
                         {
                             if (i.Equals(0))
                             {
-                                sRubros += dtFamilia.Rows[i]["Familia"].ToString();
+                                sFamilias += dtFamilia.Rows[i]["Familia"].ToString();
                             }
                             else
                             {
-                                sRubros = sRubros + "|" + dtFamilia.Rows[i]["Familia"].ToString();
+                                sFamilias = sFamilias + "|" + dtFamilia.Rows[i]["Familia"].ToString();
                             }
                         }
 
-                        string[] lRubros = sRubros.Trim().Split('|');
+                        string[] lFamilias = sFamilias.Trim().Split('|');
 
-                        var adapterRubro = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lRubros);
-                        adapterRubro.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
+                        var adapterFamilia = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lFamilias);
+                        adapterFamilia.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
 
                         this.spnFamilia.Adapter = null;
-                        this.spnFamilia.Adapter = adapterRubro;
-                        this.spnFamilia.SetSelection(adapterRubro.GetPosition(bUltimoAlta ?? ""));
+                        this.spnFamilia.Adapter = adapterFamilia;
+                        this.spnFamilia.SetSelection(adapterFamilia.GetPosition(bUltimoAlta ?? ""));
                     }
                     else if (bFormularioAlta == "Medida")
                     {
-                        string sRubros = "";
+                        string sMedida = "";
                         for (int i = 0; i < dtMedida.Rows.Count; i++)
                         {
                             if (i.Equals(0))
                             {
-                                sRubros += dtMedida.Rows[i]["Medida"].ToString();
+                                sMedida += dtMedida.Rows[i]["Medida"].ToString();
                             }
                             else
                             {
-                                sRubros = sRubros + "|" + dtMedida.Rows[i]["Medida"].ToString();
+                                sMedida = sMedida + "|" + dtMedida.Rows[i]["Medida"].ToString();
                             }
                         }
 
-                        string[] lRubros = sRubros.Trim().Split('|');
+                        string[] lMedida = sMedida.Trim().Split('|');
 
-                        var adapterRubro = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lRubros);
-                        adapterRubro.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
+                        var adapterMedida = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lMedida);
+                        adapterMedida.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
 
                         this.spnMedida.Adapter = null;
-                        this.spnMedida.Adapter = adapterRubro;
-                        this.spnMedida.SetSelection(adapterRubro.GetPosition(bUltimoAlta ?? ""));
+                        this.spnMedida.Adapter = adapterMedida;
+                        this.spnMedida.SetSelection(adapterMedida.GetPosition(bUltimoAlta ?? ""));
                     }
                     else if (bFormularioAlta == "GrupoMedida")
                     {
-                        string sRubros = "";
+                        string sGrupoMedida = "";
                         for (int i = 0; i < dtGrupoMedida.Rows.Count; i++)
                         {
                             if (i.Equals(0))
                             {
-                                sRubros += dtGrupoMedida.Rows[i]["Nombre"].ToString();
+                                sGrupoMedida += dtGrupoMedida.Rows[i]["Nombre"].ToString();
                             }
                             else
                             {
-                                sRubros = sRubros + "|" + dtGrupoMedida.Rows[i]["Nombre"].ToString();
+                                sGrupoMedida = sGrupoMedida + "|" + dtGrupoMedida.Rows[i]["Nombre"].ToString();
                             }
                         }
 
-                        string[] lRubros = sRubros.Trim().Split('|');
+                        string[] lGrupoMedida = sGrupoMedida.Trim().Split('|');
 
-                        var adapterRubro = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lRubros);
-                        adapterRubro.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
+                        var adapterGrupoMedida = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lGrupoMedida);
+                        adapterGrupoMedida.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
 
                         this.spnGrupóMedida.Adapter = null;
-                        this.spnGrupóMedida.Adapter = adapterRubro;
-                        this.spnGrupóMedida.SetSelection(adapterRubro.GetPosition(bUltimoAlta ?? ""));
+                        this.spnGrupóMedida.Adapter = adapterGrupoMedida;
+                        this.spnGrupóMedida.SetSelection(adapterGrupoMedida.GetPosition(bUltimoAlta ?? ""));
                     }
                     else if (bFormularioAlta == "Color")
                     {
-                        string sRubros = "";
+                        string sColor = "";
                         for (int i = 0; i < dtColor.Rows.Count; i++)
                         {
                             if (i.Equals(0))
                             {
-                                sRubros += dtColor.Rows[i]["Color"].ToString();
+                                sColor += dtColor.Rows[i]["Color"].ToString();
                             }
                             else
                             {
-                                sRubros = sRubros + "|" + dtColor.Rows[i]["Color"].ToString();
+                                sColor = sColor + "|" + dtColor.Rows[i]["Color"].ToString();
                             }
                         }
 
-                        string[] lRubros = sRubros.Trim().Split('|');
+                        string[] lColor = sColor.Trim().Split('|');
 
-                        var adapterRubro = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lRubros);
-                        adapterRubro.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
+                        var adapterColor = new ArrayAdapter<string>(this, Resource.Layout.spinner_item, lColor);
+                        adapterColor.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
 
                         this.spnColor.Adapter = null;
-                        this.spnColor.Adapter = adapterRubro;
-                        this.spnColor.SetSelection(adapterRubro.GetPosition(bUltimoAlta ?? ""));
+                        this.spnColor.Adapter = adapterColor;
+                        this.spnColor.SetSelection(adapterColor.GetPosition(bUltimoAlta ?? ""));
                     }
                 }
                     );
@@ -871,8 +871,8 @@ namespace telrero.subArticulos
                             Mensaje.sTitulo = "Error en la conexión";
 
                             Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                            Mensaje p = new Mensaje();
-                            p.Show(tran, "dialog fragment");
+                            Mensaje mensaje = new Mensaje();
+                            mensaje.Show(tran, "dialog fragment");
                             Mensaje.sMensaje = "";
                             return;
                         }
@@ -1013,7 +1013,6 @@ namespace telrero.subArticulos
                             cmd.Parameters.Add("@IdMedida", System.Data.SqlDbType.Int).Value = iIdMedida;
 
 
-                            Decimal StockActual = Math.Round(Convert.ToDecimal(this.txtStockActual.Text), 2);
                             cmd.Parameters.Add("@StockActual", System.Data.SqlDbType.Decimal).Value = Math.Round(Convert.ToDecimal(this.txtStockActual.Text), 2);
                             cmd.Parameters.Add("@stockminimo", System.Data.SqlDbType.Decimal).Value = Math.Round(Convert.ToDecimal(this.txtStockMinimo.Text), 2);
                             cmd.Parameters.Add("@stockmaximo", System.Data.SqlDbType.Decimal).Value = Math.Round(Convert.ToDecimal(this.txtStockMaximo.Text), 2);
@@ -1058,10 +1057,9 @@ namespace telrero.subArticulos
                             cmd.Parameters.Add("@CostoDolar", System.Data.SqlDbType.Bit).Value = 0;
                             cmd.Parameters.Add("@PrecioCostoDolar", System.Data.SqlDbType.Money).Value =0;
 
-                            int iRes;
                             try
                             {
-                                iRes = cmd.ExecuteNonQuery();
+                                cmd.ExecuteNonQuery();
                                 TermBusqueda.dArticulo = this.txtArticulo.Text;
                                 TermBusqueda.dPrecioVenta = string.Format("{0:C2}", Math.Round(Convert.ToDecimal(this.txtPrecioVenta.Text.Replace('$', ' ').Trim()), 2));
                                 TermBusqueda.dPrecioPromocion = string.Format("{0:C2}", Math.Round(Convert.ToDecimal(this.txtPrecioPromocion.Text.Replace('$', ' ').Trim()), 2));
@@ -1113,8 +1111,8 @@ namespace telrero.subArticulos
                                 Mensaje.sTitulo = "No se pudo guardar el artículos, intente nuevamente.";
 
                                 Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                                Mensaje p = new Mensaje();
-                                p.Show(tran, "dialog fragment");
+                                Mensaje mensaje = new Mensaje();
+                                mensaje.Show(tran, "dialog fragment");
                                 Mensaje.sMensaje = "";
                             }
 
@@ -1149,18 +1147,18 @@ namespace telrero.subArticulos
                                 SqlDataAdapter adapter = new SqlDataAdapter("Select idArticulo,CodigoArticulo,StockActual,StockMaximo,StockMinimo,PrecioCosto,PrecioPromocion,PrecioVenta,Visible ,IdIVA " +
                                     "FROM articulos where CodigoArticulo = @CodigoArticulo order by Articulo desc", conex);
                                 adapter.SelectCommand.Parameters.AddWithValue("@CodigoArticulo", this.txtCodigoArticulo.Text.ToUpper());
-                                DataTable tablaClientes = new DataTable();
-                                adapter.Fill(tablaClientes);
+                                DataTable tablaArticulos = new DataTable();
+                                adapter.Fill(tablaArticulos);
 
-                                int iResultConsulta = tablaClientes.Rows.Count;
+                                int iResultConsulta = tablaArticulos.Rows.Count;
                                 if (iResultConsulta > 0)
                                 {
 
                                     Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                                     Mensaje.sTitulo = "Código de artículo ya existente.";
                                     Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                                    Mensaje p = new Mensaje();
-                                    p.Show(tran, "dialog fragment");
+                                    Mensaje mensaje = new Mensaje();
+                                    mensaje.Show(tran, "dialog fragment");
                                     Mensaje.sMensaje = "";
 
                                     this.txtCodigoArticulo.Text = "";
@@ -1172,18 +1170,17 @@ namespace telrero.subArticulos
 
                                 SqlDataAdapter adapter2 = new SqlDataAdapter("Select codigoBarras From CodigosBarras where CodigoBarras = @CodigoBarras", conex);
                                 adapter2.SelectCommand.Parameters.AddWithValue("@CodigoBarras", this.txtCodigoArticulo.Text);
-                                DataTable tablaClientes2 = new DataTable();
-                                adapter2.Fill(tablaClientes2);
+                                DataTable tablaCodigosBarras = new DataTable();
+                                adapter2.Fill(tablaCodigosBarras);
 
-                                int iResultConsulta2 = tablaClientes2.Rows.Count;
-                                if (tablaClientes2.Rows.Count > 0)
+                                if (tablaCodigosBarras.Rows.Count > 0)
                                 {
 
                                     Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                                     Mensaje.sTitulo = "Código de artículo ya existente.";
                                     Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                                    Mensaje p = new Mensaje();
-                                    p.Show(tran, "dialog fragment");
+                                    Mensaje mensaje = new Mensaje();
+                                    mensaje.Show(tran, "dialog fragment");
                                     Mensaje.sMensaje = "";
 
                                     this.txtCodigoArticulo.Text = "";
@@ -1195,17 +1192,17 @@ namespace telrero.subArticulos
 
                                 SqlDataAdapter adapter3 = new SqlDataAdapter("Select CodigoGrupoArticulo From GrupoArticulo where CodigoGrupoArticulo = @CodigoGrupoArticulo", conex);
                                 adapter3.SelectCommand.Parameters.AddWithValue("@CodigoGrupoArticulo", this.txtCodigoArticulo.Text);
-                                DataTable tablaClientes3 = new DataTable();
-                                adapter3.Fill(tablaClientes3);
+                                DataTable tablaGrupoArticulo = new DataTable();
+                                adapter3.Fill(tablaGrupoArticulo);
 
-                                if (tablaClientes3.Rows.Count > 0)
+                                if (tablaGrupoArticulo.Rows.Count > 0)
                                 {
 
                                     Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                                     Mensaje.sTitulo = "Código de artículo ya existente.";
                                     Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                                    Mensaje p = new Mensaje();
-                                    p.Show(tran, "dialog fragment");
+                                    Mensaje mensaje = new Mensaje();
+                                    mensaje.Show(tran, "dialog fragment");
                                     Mensaje.sMensaje = "";
 
                                     this.txtCodigoArticulo.Text = "";
@@ -1357,7 +1354,7 @@ namespace telrero.subArticulos
 
 
 
-                                int iRes = cmd.ExecuteNonQuery();
+                                cmd.ExecuteNonQuery();
                                 RegistroSeguridad registroSeguridad = new RegistroSeguridad();
                                 Variables.Operacion = "Alta de artículo desde APP";
                                 Variables.Riesgo = 'A';
@@ -1404,8 +1401,8 @@ namespace telrero.subArticulos
                                 Mensaje.sTitulo = "Sin permisos para realizar esta operación.";
 
                                 Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                                Mensaje p = new Mensaje();
-                                p.Show(tran, "dialog fragment");
+                                Mensaje mensaje = new Mensaje();
+                                mensaje.Show(tran, "dialog fragment");
                                 Mensaje.sMensaje = "";
                             }
 
@@ -1428,8 +1425,8 @@ namespace telrero.subArticulos
                         Mensaje.sMensaje = ex.ToString();
                     }
                     Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                    Mensaje p = new Mensaje();
-                    p.Show(tran, "dialog fragment");
+                    Mensaje mensaje = new Mensaje();
+                    mensaje.Show(tran, "dialog fragment");
                     Mensaje.sMensaje = "";
                 }
             }
@@ -1446,8 +1443,8 @@ namespace telrero.subArticulos
                 Mensaje.sTitulo = "Descripcion del Artículo es obligario.";
 
                 Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                Mensaje p = new Mensaje();
-                p.Show(tran, "dialog fragment");
+                Mensaje mensaje = new Mensaje();
+                mensaje.Show(tran, "dialog fragment");
                 Mensaje.sMensaje = "";
                 this.txtArticulo.RequestFocus();
                 return bRes;
@@ -1461,8 +1458,8 @@ namespace telrero.subArticulos
                 Mensaje.sTitulo = "Código del Artículo es obligario.";
 
                 Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                Mensaje p = new Mensaje();
-                p.Show(tran, "dialog fragment");
+                Mensaje mensaje = new Mensaje();
+                mensaje.Show(tran, "dialog fragment");
                 Mensaje.sMensaje = "";
                 this.txtCodigoArticulo.RequestFocus();
                 return bRes;
@@ -1486,8 +1483,8 @@ namespace telrero.subArticulos
                     Mensaje.sTitulo = "Valor no permitido en el Stock Actual.";
 
                     Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                    Mensaje p = new Mensaje();
-                    p.Show(tran, "dialog fragment");
+                    Mensaje mensaje = new Mensaje();
+                    mensaje.Show(tran, "dialog fragment");
                     Mensaje.sMensaje = "";
                     this.txtStockActual.Text = "";
                     this.txtStockActual.RequestFocus();
@@ -1513,8 +1510,8 @@ namespace telrero.subArticulos
                     Mensaje.sTitulo = "Valor no permitido en el Stock Mínimo.";
 
                     Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                    Mensaje p = new Mensaje();
-                    p.Show(tran, "dialog fragment");
+                    Mensaje mensaje = new Mensaje();
+                    mensaje.Show(tran, "dialog fragment");
                     Mensaje.sMensaje = "";
                     this.txtStockMinimo.Text = "";
                     this.txtStockMinimo.RequestFocus();
@@ -1540,8 +1537,8 @@ namespace telrero.subArticulos
                     Mensaje.sTitulo = "Valor no permitido en el Stock Máximo.";
 
                     Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                    Mensaje p = new Mensaje();
-                    p.Show(tran, "dialog fragment");
+                    Mensaje mensaje = new Mensaje();
+                    mensaje.Show(tran, "dialog fragment");
                     Mensaje.sMensaje = "";
                     this.txtStockMaximo.Text = "";
                     this.txtStockMaximo.RequestFocus();
@@ -1567,8 +1564,8 @@ namespace telrero.subArticulos
                     Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                     Mensaje.sTitulo = "Valor no permitido en el Precio de Costo.";
                     Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                    Mensaje p = new Mensaje();
-                    p.Show(tran, "dialog fragment");
+                    Mensaje mensaje = new Mensaje();
+                    mensaje.Show(tran, "dialog fragment");
                     Mensaje.sMensaje = "";
                     this.txtPrecioCosto.Text = "";
                     this.txtPrecioCosto.RequestFocus();
@@ -1583,8 +1580,8 @@ namespace telrero.subArticulos
                 Mensaje.sTitulo = "Precio Lista 1 es obligario.";
 
                 Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                Mensaje p = new Mensaje();
-                p.Show(tran, "dialog fragment");
+                Mensaje mensaje = new Mensaje();
+                mensaje.Show(tran, "dialog fragment");
                 Mensaje.sMensaje = "";
                 this.txtPrecioVenta.Text = "";
                 this.txtPrecioVenta.RequestFocus();
@@ -1607,8 +1604,8 @@ namespace telrero.subArticulos
                     Mensaje.sTitulo = "Valor no permitido en el Precio Lista 1.";
 
                     Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                    Mensaje p = new Mensaje();
-                    p.Show(tran, "dialog fragment");
+                    Mensaje mensaje = new Mensaje();
+                    mensaje.Show(tran, "dialog fragment");
                     Mensaje.sMensaje = "";
                     this.txtPrecioVenta.Text = "";
                     this.txtPrecioVenta.RequestFocus();
@@ -1624,8 +1621,8 @@ namespace telrero.subArticulos
                 Mensaje.sTitulo = "Precio Lista 2 es obligario.";
 
                 Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                Mensaje p = new Mensaje();
-                p.Show(tran, "dialog fragment");
+                Mensaje mensaje = new Mensaje();
+                mensaje.Show(tran, "dialog fragment");
                 Mensaje.sMensaje = "";
                 this.txtPrecioPromocion.Text = "";
                 this.txtPrecioPromocion.RequestFocus();
@@ -1647,8 +1644,8 @@ namespace telrero.subArticulos
                     Mensaje.sTitulo = "Valor no permitido en el Precio Lista 2.";
 
                     Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                    Mensaje p = new Mensaje();
-                    p.Show(tran, "dialog fragment");
+                    Mensaje mensaje = new Mensaje();
+                    mensaje.Show(tran, "dialog fragment");
                     Mensaje.sMensaje = "";
                     this.txtPrecioPromocion.Text = "";
                     this.txtPrecioPromocion.RequestFocus();
@@ -1664,8 +1661,8 @@ namespace telrero.subArticulos
                 Mensaje.sTitulo = "Ingrese una medida para el grupo.";
 
                 Android.App.FragmentTransaction tran = this.FragmentManager.BeginTransaction();
-                Mensaje p = new Mensaje();
-                p.Show(tran, "dialog fragment");
+                Mensaje mensaje = new Mensaje();
+                mensaje.Show(tran, "dialog fragment");
                 Mensaje.sMensaje = "";
                 this.spnMedida.RequestFocus();
                 return bRes;
