@@ -219,18 +219,18 @@ namespace telrero.subFactura
                     Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                     Mensaje.sTitulo = "Servidor inaccesible.";
 
-                    FragmentTransaction transaction1 = FragmentManager.BeginTransaction();
-                    Mensaje prg2 = new Mensaje();
-                    prg2.Show(transaction1, "dialog fragment");
+                    FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                    Mensaje mensaje = new Mensaje();
+                    mensaje.Show(transaction, "dialog fragment");
                     // The message text is cleared after Show. The dialog must therefore read
                     // sMensaje before that, or it will find it empty.
                     Mensaje.sMensaje = "";
                 }
                 else if (iRespuestaServidor == 3)
                 {
-                    FragmentTransaction transaction1 = FragmentManager.BeginTransaction();
-                    Mensaje prg2 = new Mensaje();
-                    prg2.Show(transaction1, "dialog fragment");
+                    FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                    Mensaje mensaje = new Mensaje();
+                    mensaje.Show(transaction, "dialog fragment");
                 }
                 else if (iRespuestaServidor == 2)
                 {
@@ -241,9 +241,9 @@ namespace telrero.subFactura
                     Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                     Mensaje.sTitulo = "No hubo Respuesta.";
 
-                    FragmentTransaction transaction1 = FragmentManager.BeginTransaction();
-                    Mensaje prg2 = new Mensaje();
-                    prg2.Show(transaction1, "dialog fragment");
+                    FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                    Mensaje mensaje = new Mensaje();
+                    mensaje.Show(transaction, "dialog fragment");
                     Mensaje.sMensaje = "";
                 }
             }
@@ -333,9 +333,9 @@ namespace telrero.subFactura
                 Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                 Mensaje.sTitulo = "Antes de finalizar debe agregar un artículo.";
 
-                FragmentTransaction transaction1 = FragmentManager.BeginTransaction();
-                Mensaje prg2 = new Mensaje();
-                prg2.Show(transaction1, "dialog fragment");
+                FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                Mensaje mensaje = new Mensaje();
+                mensaje.Show(transaction, "dialog fragment");
                 Mensaje.sMensaje = "";
                 btnFinalizar.Enabled = true;
                 return;
@@ -346,9 +346,9 @@ namespace telrero.subFactura
                 Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                 Mensaje.sTitulo = "Antes de finalizar debe seleccionar la forma de pago.";
 
-                FragmentTransaction transaction1 = FragmentManager.BeginTransaction();
-                Mensaje prg2 = new Mensaje();
-                prg2.Show(transaction1, "dialog fragment");
+                FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                Mensaje mensaje = new Mensaje();
+                mensaje.Show(transaction, "dialog fragment");
                 Mensaje.sMensaje = "";
                 btnFinalizar.Enabled = true;
                 return;
@@ -380,9 +380,9 @@ namespace telrero.subFactura
                             Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                             Mensaje.sTitulo = "Error en la conexión.";
 
-                            FragmentTransaction transaction1 = FragmentManager.BeginTransaction();
-                            Mensaje prg2 = new Mensaje();
-                            prg2.Show(transaction1, "dialog fragment");
+                            FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                            Mensaje mensaje = new Mensaje();
+                            mensaje.Show(transaction, "dialog fragment");
                             Mensaje.sMensaje = "";
                         }
 
@@ -416,11 +416,11 @@ namespace telrero.subFactura
                             cc.Parameters.AddWithValue("@IdFe", id);
                             cc.Parameters.AddWithValue("@IdArticulo", bInicio.aArticulos[i].iArticulo.ToString());
                             cc.Parameters.AddWithValue("@TipodePrecio", bInicio.aArticulos[i].iTipoPrecio.ToString());
-                            cc.Parameters.AddWithValue("@Cantidad", Convert.ToDecimal(bInicio.aArticulos[i].dCantidad));
-                            cc.Parameters.AddWithValue("@PrecioUnitario", Convert.ToDecimal(bInicio.aArticulos[i].dPrecioUnitario));
-                            cc.Parameters.AddWithValue("@PrecioTotal", Convert.ToDecimal(bInicio.aArticulos[i].dPrecioTotal));
-                            cc.Parameters.AddWithValue("@PorcentajeDescuento", Convert.ToDecimal(bInicio.aArticulos[i].dDescuento));
-                            cc.Parameters.AddWithValue("@PrecioUnitarioSinDescuento", Convert.ToDecimal(bInicio.aArticulos[i].dPrecioUnitarioSinDescuento));
+                            cc.Parameters.AddWithValue("@Cantidad", bInicio.aArticulos[i].dCantidad);
+                            cc.Parameters.AddWithValue("@PrecioUnitario", bInicio.aArticulos[i].dPrecioUnitario);
+                            cc.Parameters.AddWithValue("@PrecioTotal", bInicio.aArticulos[i].dPrecioTotal);
+                            cc.Parameters.AddWithValue("@PorcentajeDescuento", bInicio.aArticulos[i].dDescuento);
+                            cc.Parameters.AddWithValue("@PrecioUnitarioSinDescuento", bInicio.aArticulos[i].dPrecioUnitarioSinDescuento);
 
                             cc.ExecuteNonQuery();
                         }
@@ -436,9 +436,9 @@ namespace telrero.subFactura
                         Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                         Mensaje.sTitulo = "Error en la consulta.";
 
-                        FragmentTransaction transaction1 = FragmentManager.BeginTransaction();
-                        Mensaje prg2 = new Mensaje();
-                        prg2.Show(transaction1, "dialog fragment");
+                        FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                        Mensaje mensaje = new Mensaje();
+                        mensaje.Show(transaction, "dialog fragment");
                         Mensaje.sMensaje = "";
                         btnFinalizar.Enabled = true;
                     }
@@ -512,8 +512,8 @@ namespace telrero.subFactura
                 {
                     TotalFactura = TotalFactura + bInicio.aArticulos[i].dPrecioTotal;
                 }
-                oPedido.Subtotal = Convert.ToDecimal(TotalFactura);
-                oPedido.PrecioTotal = Convert.ToDecimal(TotalFactura);
+                oPedido.Subtotal = TotalFactura;
+                oPedido.PrecioTotal = TotalFactura;
                 oPedido.IdFormaPago = iFormaPago;
                 oPedido.FE = chbElectronica.Checked;
 
@@ -532,8 +532,8 @@ namespace telrero.subFactura
                     oPedido.aDetallePedido[i] = new WebServiceCS.DetallePedidos();
                     oPedido.aDetallePedido[i].iArticulo = bInicio.aArticulos[i].iArticulo;
                     oPedido.aDetallePedido[i].Cantidad = bInicio.aArticulos[i].dCantidad;
-                    oPedido.aDetallePedido[i].PrecioUnitario = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioUnitario);
-                    oPedido.aDetallePedido[i].Importe = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioTotal);
+                    oPedido.aDetallePedido[i].PrecioUnitario = bInicio.aArticulos[i].dPrecioUnitario;
+                    oPedido.aDetallePedido[i].Importe = bInicio.aArticulos[i].dPrecioTotal;
                     oPedido.aDetallePedido[i].TipodePrecio = bInicio.aArticulos[i].iTipoPrecio;
                     oPedido.aDetallePedido[i].PrecioUnitarioSinDescuento = bInicio.aArticulos[i].dPrecioUnitarioSinDescuento;
                     oPedido.aDetallePedido[i].PorcentajeDescuento = bInicio.aArticulos[i].dDescuento;
@@ -566,8 +566,8 @@ namespace telrero.subFactura
                             oP.IdEquipo = bInicio.IdCelular;
                             oP.NroFactura = UltimoNroFactura;
                             oP.IdCliente = bInicio.aCliente.iCliente;
-                            oP.Subtotal = Convert.ToDecimal(TotalFactura);
-                            oP.PrecioTotal = Convert.ToDecimal(TotalFactura);
+                            oP.Subtotal = TotalFactura;
+                            oP.PrecioTotal = TotalFactura;
                             oP.IdFormaPago = iFormaPago;
                             oP.FE = chbElectronica.Checked;
                             oP.Fecha = sFechaHora[0].Trim();
@@ -589,8 +589,8 @@ namespace telrero.subFactura
                                 oDP.IdEquipo = bInicio.IdCelular;
                                 oDP.IdArticulo = bInicio.aArticulos[i].iArticulo;
                                 oDP.cantidad = bInicio.aArticulos[i].dCantidad;
-                                oDP.PrecioUnitario = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioUnitario);
-                                oDP.Importe = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioTotal);
+                                oDP.PrecioUnitario = bInicio.aArticulos[i].dPrecioUnitario;
+                                oDP.Importe = bInicio.aArticulos[i].dPrecioTotal;
                                 oDP.TipoPrecio = bInicio.aArticulos[i].iTipoPrecio;
                                 oDP.PrecioUnitarioSinDescuento = bInicio.aArticulos[i].dPrecioUnitarioSinDescuento;
                                 oDP.PorcentajeDescuento = bInicio.aArticulos[i].dDescuento;
@@ -608,7 +608,7 @@ namespace telrero.subFactura
                                         // The row comes from carpincho, not conect, and is split
                                         // on '#'. Index 5 is read as the stock value.
                                         string[] SProducto = carpincho.GetArticulos(Consulta)[0].ToString().Trim().Split('#');
-                                        decimal dStockNuevo = Convert.ToDecimal(SProducto[5].ToString());
+                                        decimal dStockNuevo = Convert.ToDecimal(SProducto[5]);
                                         // Fractional quantities are kept: 10 − 2.5 = 7.5. The
                                         // value goes as a number, not as text in the device's
                                         // culture.
@@ -651,8 +651,8 @@ namespace telrero.subFactura
                             oPendiente.IdEquipo = bInicio.IdCelular;
                             oPendiente.NroFactura = UltimoNroFactura;
                             oPendiente.IdCliente = bInicio.aCliente.iCliente;
-                            oPendiente.Subtotal = Convert.ToDecimal(TotalFactura);
-                            oPendiente.PrecioTotal = Convert.ToDecimal(TotalFactura);
+                            oPendiente.Subtotal = TotalFactura;
+                            oPendiente.PrecioTotal = TotalFactura;
                             oPendiente.IdFormaPago = iFormaPago;
                             oPendiente.FE = chbElectronica.Checked;
                             // Pending orders get the phone's local date and time, because no
@@ -675,8 +675,8 @@ namespace telrero.subFactura
                                 oDP.IdEquipo = bInicio.IdCelular;
                                 oDP.IdArticulo = bInicio.aArticulos[i].iArticulo;
                                 oDP.cantidad = bInicio.aArticulos[i].dCantidad;
-                                oDP.PrecioUnitario = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioUnitario);
-                                oDP.Importe = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioTotal);
+                                oDP.PrecioUnitario = bInicio.aArticulos[i].dPrecioUnitario;
+                                oDP.Importe = bInicio.aArticulos[i].dPrecioTotal;
                                 oDP.TipoPrecio = bInicio.aArticulos[i].iTipoPrecio;
                                 oDP.PrecioUnitarioSinDescuento = bInicio.aArticulos[i].dPrecioUnitarioSinDescuento;
                                 oDP.PorcentajeDescuento = bInicio.aArticulos[i].dDescuento;
@@ -690,7 +690,7 @@ namespace telrero.subFactura
                                     {
                                         string Consulta = "SELECT StockActual FROM Articulos WHERE IdArticulo = " + bInicio.aArticulos[i].iArticulo;
                                         string[] SProducto = carpincho.GetArticulos(Consulta)[0].ToString().Trim().Split('#');
-                                        decimal dStockNuevo = Convert.ToDecimal(SProducto[5].ToString());
+                                        decimal dStockNuevo = Convert.ToDecimal(SProducto[5]);
                                         dStockNuevo = dStockNuevo - bInicio.aArticulos[i].dCantidad;
                                         Articulos ArticuloStock = conect.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = ?", dStockNuevo, bInicio.aArticulos[i].iArticulo).FirstOrDefault();
                                         conect.conexion.Update(ArticuloStock);
@@ -721,13 +721,13 @@ namespace telrero.subFactura
                     {
                         Toast.MakeText(this, "Pedido guardado", ToastLength.Short).Show();
 
-                        // The location timer is started before the send. When EnviarUbicacio sets
+                        // The location timer is started before the send. When EnviarUbicacion sets
                         // bRespuesta, the timer closes the screen. Only a server-saved order
                         // closes this way. A pending order stays open showing the warning.
                         tmrRespuestaUbicacion.Enabled = true;
                         try
                         {
-                            EnviarUbicacio();
+                            EnviarUbicacion();
                         }
                         catch { }
                     }
@@ -735,9 +735,9 @@ namespace telrero.subFactura
                     {
                         Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ADVERTENCIA);
                         Mensaje.sTitulo = "Pedido guardado en pendientes.";
-                        FragmentTransaction transaction1 = FragmentManager.BeginTransaction();
-                        Mensaje prg2 = new Mensaje();
-                        prg2.Show(transaction1, "dialog fragment");
+                        FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                        Mensaje mensaje = new Mensaje();
+                        mensaje.Show(transaction, "dialog fragment");
                         Mensaje.sMensaje = "";
                     }
 
@@ -781,8 +781,8 @@ namespace telrero.subFactura
                             oPendiente.IdEquipo = bInicio.IdCelular;
                             oPendiente.NroFactura = UltimoNroFactura;
                             oPendiente.IdCliente = bInicio.aCliente.iCliente;
-                            oPendiente.Subtotal = Convert.ToDecimal(TotalFactura);
-                            oPendiente.PrecioTotal = Convert.ToDecimal(TotalFactura);
+                            oPendiente.Subtotal = TotalFactura;
+                            oPendiente.PrecioTotal = TotalFactura;
                             oPendiente.IdFormaPago = iFormaPago;
                             oPendiente.FE = chbElectronica.Checked;
                             oPendiente.Fecha = DateTime.Now.ToString("dd/MM/yyyy");
@@ -807,8 +807,8 @@ namespace telrero.subFactura
                                 oDP.IdEquipo = bInicio.IdCelular;
                                 oDP.IdArticulo = bInicio.aArticulos[i].iArticulo;
                                 oDP.cantidad = bInicio.aArticulos[i].dCantidad;
-                                oDP.PrecioUnitario = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioUnitario);
-                                oDP.Importe = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioTotal);
+                                oDP.PrecioUnitario = bInicio.aArticulos[i].dPrecioUnitario;
+                                oDP.Importe = bInicio.aArticulos[i].dPrecioTotal;
                                 oDP.TipoPrecio = bInicio.aArticulos[i].iTipoPrecio;
                                 oDP.PrecioUnitarioSinDescuento = bInicio.aArticulos[i].dPrecioUnitarioSinDescuento;
                                 oDP.PorcentajeDescuento = bInicio.aArticulos[i].dDescuento;
@@ -822,7 +822,7 @@ namespace telrero.subFactura
                                     {
                                         string Consulta = "SELECT StockActual FROM Articulos WHERE IdArticulo = " + bInicio.aArticulos[i].iArticulo;
                                         string[] SProducto = carpincho.GetArticulos(Consulta)[0].ToString().Trim().Split('#');
-                                        decimal dStockNuevo = Convert.ToDecimal(SProducto[5].ToString());
+                                        decimal dStockNuevo = Convert.ToDecimal(SProducto[5]);
                                         dStockNuevo = dStockNuevo - bInicio.aArticulos[i].dCantidad;
                                         Articulos ArticuloStock = conect.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = ?", dStockNuevo, bInicio.aArticulos[i].iArticulo).FirstOrDefault();
                                         conect.conexion.Update(ArticuloStock);
@@ -846,9 +846,9 @@ namespace telrero.subFactura
                         Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ADVERTENCIA);
                         Mensaje.sTitulo = "Pedido guardado en pendientes.";
 
-                        FragmentTransaction transaction1 = FragmentManager.BeginTransaction();
-                        Mensaje prg2 = new Mensaje();
-                        prg2.Show(transaction1, "dialog fragment");
+                        FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                        Mensaje mensaje = new Mensaje();
+                        mensaje.Show(transaction, "dialog fragment");
                         Mensaje.sMensaje = "";
 
                         bFinalizarFactura = true;
@@ -864,9 +864,9 @@ namespace telrero.subFactura
                         Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                         Mensaje.sTitulo = "Hubo un error al guardar el pedido.";
 
-                        FragmentTransaction transaction1 = FragmentManager.BeginTransaction();
-                        Mensaje prg2 = new Mensaje();
-                        prg2.Show(transaction1, "dialog fragment");
+                        FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                        Mensaje mensaje = new Mensaje();
+                        mensaje.Show(transaction, "dialog fragment");
                         // The full exception text is put in the dialog body, after the Show call.
                         Mensaje.sMensaje = eX.ToString();
                     }
@@ -879,7 +879,7 @@ namespace telrero.subFactura
         /// await. The method catches everything itself and always sets bRespuesta, so the screen
         /// gets closed.
         /// </summary>
-        async void EnviarUbicacio()
+        async void EnviarUbicacion()
         {
             // The customer is taken before the await, because the caller resets it right after.
             Cliente oCliente = bInicio.aCliente;
@@ -928,8 +928,7 @@ namespace telrero.subFactura
         /// </summary>
         void BorrarArchivos()
         {
-            string path = null;
-            path = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             Java.IO.File File = new Java.IO.File(path + "/Facturas");
             File.Mkdir();
             string FolderPath = Convert.ToString(File);
@@ -955,25 +954,25 @@ namespace telrero.subFactura
             // 21 fixed lines, plus 3 more for the customer block, which is only printed when the
             // customer number is not 1. For example, customer 7 with 2 items, one of them with a
             // long name, gives 24×15 + 3×30 = 450.
-            int A = 21;
+            int iLineasFijas = 21;
             if (bInicio.aCliente.iCliente != 1)
             {
-                A = A + 3;
+                iLineasFijas = iLineasFijas + 3;
             }
             // This estimate must be kept in step with the lines drawn in ImprimirTicket. If the
             // drawing grows past it, the text runs off the single page.
-            iEspacio = A * 15;
+            iEspacio = iLineasFijas * 15;
 
-            int B = bInicio.aArticulos.Count;
+            int iLineasArticulos = bInicio.aArticulos.Count;
             for (int i = 0; i < bInicio.aArticulos.Count; i++)
             {
                 string sDescripcion = bInicio.aArticulos[i].sArticulo.Trim();
                 if (sDescripcion.Length > 30)
                 {
-                    B++;
+                    iLineasArticulos++;
                 }
             }
-            iEspacio = iEspacio + (B * 30);
+            iEspacio = iEspacio + (iLineasArticulos * 30);
 
             return iEspacio;
         }
@@ -991,9 +990,9 @@ namespace telrero.subFactura
             //Set margin of the page
             document.PageSettings.Margins.All = 4;
             // The height comes from CalcularEspacio and the width is fixed for a narrow roll.
-            int el = CalcularEspacio();
+            int iAltoPagina = CalcularEspacio();
             //Add page to document.
-            SizeF size = new SizeF(220, el);
+            SizeF size = new SizeF(220, iAltoPagina);
             document.PageSettings.Size = size;
             PdfPage page = document.Pages.Add();
             //Get PDF graphics context from the PDF page.
@@ -1017,9 +1016,7 @@ namespace telrero.subFactura
             }
 
             PdfStringFormat rightAlign = new PdfStringFormat();
-            rightAlign.Alignment = PdfTextAlignment.Justify;
-            PdfStringFormat rightAlign2 = new PdfStringFormat();
-            rightAlign2.Alignment = PdfTextAlignment.Right;
+            rightAlign.Alignment = PdfTextAlignment.Right;
 
             string sCliente = txtCliente.Text;
             string sCUIT = bInicio.aCliente.sCuit.Trim();
@@ -1167,7 +1164,7 @@ namespace telrero.subFactura
 
                     // Every line shows "[21%]" as its tax rate, whatever the item actually is.
                     graphics.DrawString(sCantidad + " x " + String.Format("{0:C2}", Math.Round(dUnitarioSinIva, 2)) + "  [21%]", font, PdfBrushes.Black, new PointF(PosicionIzquierda, PosicionVertical));
-                    graphics.DrawString(String.Format("{0:C2}", Math.Round(Convert.ToDecimal(dUnitarioIva), 2)), font, PdfBrushes.Black, new PointF(PosicionDerecha, PosicionVertical), rightAlign2);
+                    graphics.DrawString(String.Format("{0:C2}", Math.Round(dUnitarioIva, 2)), font, PdfBrushes.Black, new PointF(PosicionDerecha, PosicionVertical), rightAlign);
                     PosicionVertical = PosicionVertical + 15;
                 }
 
@@ -1175,13 +1172,13 @@ namespace telrero.subFactura
                 // The subtotal is parsed back from the formatted total text with '$' blanked. This
                 // only parses when the currency format of the current culture uses '$' and its own
                 // separators.
-                graphics.DrawString(String.Format("{0:C2}", Math.Round(Convert.ToDecimal(txtTotal.Text.Replace('$', ' ')), 2)), font, PdfBrushes.Black, new PointF(PosicionDerecha, PosicionVertical), rightAlign2);
+                graphics.DrawString(String.Format("{0:C2}", Math.Round(Convert.ToDecimal(txtTotal.Text.Replace('$', ' ')), 2)), font, PdfBrushes.Black, new PointF(PosicionDerecha, PosicionVertical), rightAlign);
                 PosicionVertical = PosicionVertical + 15;
 
                 PosicionVertical = PosicionVertical + 15;
 
                 graphics.DrawString("TOTAL:", font, PdfBrushes.Black, new PointF(PosicionIzquierda, PosicionVertical));
-                graphics.DrawString(String.Format("{0:C2}", Math.Round(Convert.ToDecimal(txtTotal.Text.Replace('$', ' ')), 2)), font2, PdfBrushes.Black, new PointF(PosicionDerecha, PosicionVertical), rightAlign2);
+                graphics.DrawString(String.Format("{0:C2}", Math.Round(Convert.ToDecimal(txtTotal.Text.Replace('$', ' ')), 2)), font2, PdfBrushes.Black, new PointF(PosicionDerecha, PosicionVertical), rightAlign);
                 PosicionVertical = PosicionVertical + 15;
 
                 try
