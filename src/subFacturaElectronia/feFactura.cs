@@ -151,9 +151,9 @@ namespace telrero.subFacturaElectronia
             {
                 Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                 Mensaje.sTitulo = "Antes de finalizar debe agregar un artículo";
-                Android.App.FragmentTransaction trans2 = FragmentManager.BeginTransaction();
-                Mensaje mensaje2 = new Mensaje();
-                mensaje2.Show(trans2, "dialog fragment");
+                Android.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                Mensaje mensaje = new Mensaje();
+                mensaje.Show(transaction, "dialog fragment");
                 Mensaje.sMensaje = "";
                 _btnFinalizar.Enabled = true;
                 return;
@@ -163,9 +163,9 @@ namespace telrero.subFacturaElectronia
             {
                 Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                 Mensaje.sTitulo = "Antes de finalizar debe seleccionar la forma de pago";
-                Android.App.FragmentTransaction trans2 = FragmentManager.BeginTransaction();
-                Mensaje mensaje2 = new Mensaje();
-                mensaje2.Show(trans2, "dialog fragment");
+                Android.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                Mensaje mensaje = new Mensaje();
+                mensaje.Show(transaction, "dialog fragment");
                 Mensaje.sMensaje = "";
                 _btnFinalizar.Enabled = true;
                 return;
@@ -176,10 +176,9 @@ namespace telrero.subFacturaElectronia
             //Consulto en internet que numero de factura tiene
             try
             {
-                string sNroPedido = "";
                 // The service answers "-1" when it has no number. If it throws, facturaInternet
                 // stays 0 and only local numbering is used.
-                sNroPedido = bEscritorio.servicio.ConsultarNroPedido(Convert.ToString(bInicio.IdCelular)).Trim();
+                string sNroPedido = bEscritorio.servicio.ConsultarNroPedido(Convert.ToString(bInicio.IdCelular)).Trim();
                 if (sNroPedido != "-1")
                 {
                     facturaInternet = Convert.ToInt32(sNroPedido);
@@ -236,8 +235,8 @@ namespace telrero.subFacturaElectronia
                 dTotal += bInicio.aArticulos[i].dPrecioTotal;
             }
             // Subtotal and total are the same value, with no tax split.
-            oFe.Subtotal = Convert.ToDecimal(dTotal);
-            oFe.PrecioTotal = Convert.ToDecimal(dTotal);
+            oFe.Subtotal = dTotal;
+            oFe.PrecioTotal = dTotal;
             oFe.IdFormaPago = iFormaPago;
             oFe.Usuario = bInicio.Usuario;
 
@@ -247,8 +246,8 @@ namespace telrero.subFacturaElectronia
                 oFe.aDetalleFE[i] = new WebServiceCS.DetalleFE();
                 oFe.aDetalleFE[i].iArticulo = bInicio.aArticulos[i].iArticulo;
                 oFe.aDetalleFE[i].Cantidad = bInicio.aArticulos[i].dCantidad;
-                oFe.aDetalleFE[i].PrecioUnitario = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioUnitario);
-                oFe.aDetalleFE[i].Importe = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioTotal);
+                oFe.aDetalleFE[i].PrecioUnitario = bInicio.aArticulos[i].dPrecioUnitario;
+                oFe.aDetalleFE[i].Importe = bInicio.aArticulos[i].dPrecioTotal;
                 //Precio mayorista
                 oFe.aDetalleFE[i].TipodePrecio = 1;
             }
@@ -272,7 +271,7 @@ namespace telrero.subFacturaElectronia
                 }
                 bool bCae = false;
                 // "0" means the service issued no invoice. Any other reply holds '#'-separated
-                // fields, date first and time second, which are used at 260.
+                // fields, date first and time second, which the done order keeps.
                 if (!sCae.Trim().Equals("0"))
                 {
                     bCae = true;
@@ -284,15 +283,15 @@ namespace telrero.subFacturaElectronia
                     if (bCae)
                     {
                         // A done order keeps the server's date and time, while a pending one takes
-                        // the device clock at 329.
+                        // the device clock.
                         string[] oDatos = sCae.Trim().Split('#');
                         Pedido oPed = new Pedido();
                         oPed.IdEmpresa = bInicio.IdEmpresa;
                         oPed.IdEquipo = bInicio.IdCelular;
                         oPed.NroFactura = factura;
                         oPed.IdCliente = bInicio.aCliente.iCliente;
-                        oPed.Subtotal = Convert.ToDecimal(dTotal);
-                        oPed.PrecioTotal = Convert.ToDecimal(dTotal);
+                        oPed.Subtotal = dTotal;
+                        oPed.PrecioTotal = dTotal;
                         oPed.IdFormaPago = iFormaPago;
                         oPed.FE = _chbElectronica.Checked;
                         oPed.Fecha = oDatos[0].Trim();
@@ -309,8 +308,8 @@ namespace telrero.subFacturaElectronia
                             oDet.IdEquipo = bInicio.IdCelular;
                             oDet.IdArticulo = bInicio.aArticulos[i].iArticulo;
                             oDet.cantidad = bInicio.aArticulos[i].dCantidad;
-                            oDet.PrecioUnitario = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioUnitario);
-                            oDet.Importe = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioTotal);
+                            oDet.PrecioUnitario = bInicio.aArticulos[i].dPrecioUnitario;
+                            oDet.Importe = bInicio.aArticulos[i].dPrecioTotal;
                             oDet.TipoPrecio = bInicio.aArticulos[i].iTipoPrecio;
                             oDet.PrecioUnitarioSinDescuento = bInicio.aArticulos[i].dPrecioUnitarioSinDescuento;
                             oDet.PorcentajeDescuento = bInicio.aArticulos[i].dDescuento;
@@ -327,12 +326,12 @@ namespace telrero.subFacturaElectronia
                                     // connection, bd1. Field 5 of the '#'-joined row is taken as
                                     // StockActual.
                                     string[] _datos1 = bd.GetArticulos(qry1)[0].ToString().Trim().Split('#');
-                                    decimal sStock = Convert.ToDecimal((_datos1[5]).ToString());
+                                    decimal dStock = Convert.ToDecimal(_datos1[5]);
                                     // Fractional quantities are kept, 10 - 2.5 gives 7.5, and the
                                     // value goes as a number, not as text in the device's culture.
-                                    sStock = sStock - bInicio.aArticulos[i].dCantidad;
-                                    var p = bd1.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = " + bInicio.aArticulos[i].iArticulo, sStock).FirstOrDefault();
-                                    bd1.conexion.Update(p);
+                                    dStock = dStock - bInicio.aArticulos[i].dCantidad;
+                                    var ArticuloStock = bd1.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = " + bInicio.aArticulos[i].iArticulo, dStock).FirstOrDefault();
+                                    bd1.conexion.Update(ArticuloStock);
                                 }
                             }
                             catch
@@ -369,8 +368,8 @@ namespace telrero.subFacturaElectronia
                         oPed.IdEquipo = bInicio.IdCelular;
                         oPed.NroFactura = factura;
                         oPed.IdCliente = bInicio.aCliente.iCliente;
-                        oPed.Subtotal = Convert.ToDecimal(dTotal);
-                        oPed.PrecioTotal = Convert.ToDecimal(dTotal);
+                        oPed.Subtotal = dTotal;
+                        oPed.PrecioTotal = dTotal;
                         oPed.IdFormaPago = iFormaPago;
                         oPed.FE = _chbElectronica.Checked;
                         // Formats are fixed here, day/month/year and 24-hour time, whatever the
@@ -389,8 +388,8 @@ namespace telrero.subFacturaElectronia
                             oDet.IdEquipo = bInicio.IdCelular;
                             oDet.IdArticulo = bInicio.aArticulos[i].iArticulo;
                             oDet.cantidad = bInicio.aArticulos[i].dCantidad;
-                            oDet.PrecioUnitario = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioUnitario);
-                            oDet.Importe = Convert.ToDecimal(bInicio.aArticulos[i].dPrecioTotal);
+                            oDet.PrecioUnitario = bInicio.aArticulos[i].dPrecioUnitario;
+                            oDet.Importe = bInicio.aArticulos[i].dPrecioTotal;
                             oDet.TipoPrecio = bInicio.aArticulos[i].iTipoPrecio;
                             oDet.PrecioUnitarioSinDescuento = bInicio.aArticulos[i].dPrecioUnitarioSinDescuento;
                             oDet.PorcentajeDescuento = bInicio.aArticulos[i].dDescuento;
@@ -404,10 +403,10 @@ namespace telrero.subFacturaElectronia
                                 {
                                     string qry1 = "SELECT StockActual FROM Articulos WHERE IdArticulo = " + bInicio.aArticulos[i].iArticulo;
                                     string[] _datos1 = bd.GetArticulos(qry1)[0].ToString().Trim().Split('#');
-                                    decimal sStock = Convert.ToDecimal((_datos1[5]).ToString());
-                                    sStock = sStock - bInicio.aArticulos[i].dCantidad;
-                                    var p = bd1.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = " + bInicio.aArticulos[i].iArticulo, sStock).FirstOrDefault();
-                                    bd1.conexion.Update(p);
+                                    decimal dStock = Convert.ToDecimal(_datos1[5]);
+                                    dStock = dStock - bInicio.aArticulos[i].dCantidad;
+                                    var ArticuloStock = bd1.conexion.Query<Articulos>("update Articulos set StockActual = ? where IdArticulo = " + bInicio.aArticulos[i].iArticulo, dStock).FirstOrDefault();
+                                    bd1.conexion.Update(ArticuloStock);
                                 }
                             }
                             catch
@@ -421,7 +420,7 @@ namespace telrero.subFacturaElectronia
 
                 }
 
-                // Repeats the test at 240 so that the message matches which table got the order.
+                // Repeats the test on sCae so that the message matches which table got the order.
                 if (!sCae.Trim().Equals("0"))
                 {
                     Toast.MakeText(this, "Pedido guardado", ToastLength.Short).Show();
@@ -430,9 +429,9 @@ namespace telrero.subFacturaElectronia
                 {
                     Mensaje.sTipoMensaje = Convert.ToString(Mensaje.Icono.ERROR);
                     Mensaje.sTitulo = "Pedido guardado en pendientes.";
-                    Android.App.FragmentTransaction trans2 = FragmentManager.BeginTransaction();
-                    Mensaje mensaje2 = new Mensaje();
-                    mensaje2.Show(trans2, "dialog fragment");
+                    Android.App.FragmentTransaction transaction = FragmentManager.BeginTransaction();
+                    Mensaje mensaje = new Mensaje();
+                    mensaje.Show(transaction, "dialog fragment");
                     Mensaje.sMensaje = "";
                 }
 
