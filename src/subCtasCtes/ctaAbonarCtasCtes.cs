@@ -116,9 +116,9 @@ namespace telrero.subCtasCtes
             }
             else 
             {
-                // In full mode the box holds the amount formatted at 442. Here every '.' or ',' is
-                // replaced by the separator that bInicio.PuntoDecimal selects.
-                string sTexto = Convert.ToString(txtPago.Text.Trim());
+                // In full mode the box holds the amount that ChbAbonoTotal_CheckedChange1 formats.
+                // Here every '.' or ',' is replaced by the separator that bInicio.PuntoDecimal selects.
+                string sTexto = txtPago.Text.Trim();
                 string sCadenaAux = "";
 
                 int contadorComas = 0;
@@ -139,7 +139,7 @@ namespace telrero.subCtasCtes
                 }
 
                 string sCadenaFinal = "";
-                int a = 1;
+                int iSeparador = 1;
                 // When there is more than one separator, all but the last are dropped and the last
                 // is kept as the decimal point. In comma mode, "1.234,50" becomes "1,234,50" and
                 // then "1234,50".
@@ -147,13 +147,14 @@ namespace telrero.subCtasCtes
                 {
                     foreach (Char c in sCadenaAux)
                     {
-                        // a counts the separators skipped so far. Once it reaches contadorComas,
-                        // the remaining separator and all later characters are copied as they are.
-                        if (a != contadorComas)
+                        // iSeparador counts the separators skipped so far. Once it reaches
+                        // contadorComas, the remaining separator and all later characters are
+                        // copied as they are.
+                        if (iSeparador != contadorComas)
                         {
                             if (c == ',' | c == '.')
                             {
-                                a++;
+                                iSeparador++;
                             }
                             else
                                 sCadenaFinal = sCadenaFinal + c;
@@ -437,7 +438,7 @@ namespace telrero.subCtasCtes
                     // the day. The time goes separately in Hora.
                     command4.Parameters.Add("FECHA", SqlDbType.Date).Value = DateTime.ParseExact(DateTime.Now.ToString("dd/MM/yyyy"), "dd/MM/yyyy", null);
                     command4.Parameters.Add("MONTO", SqlDbType.Decimal).Value = Pago;
-                    command4.Parameters.Add("ORIGEN", SqlDbType.VarChar).Value = Convert.ToString("CC");
+                    command4.Parameters.Add("ORIGEN", SqlDbType.VarChar).Value = "CC";
                     command4.Parameters.Add("Usuario", SqlDbType.VarChar).Value = Variables.UsuarioActual;
                     // The receipt is recorded with a fixed payment form and origin "CC".
                     command4.Parameters.Add("Pasaje", SqlDbType.Bit).Value = false;
@@ -462,12 +463,12 @@ namespace telrero.subCtasCtes
                     trAbono.Commit();
 
                     ctaClientes.Saldo = Saldo;
-                    RegistroSeguridad RegE1 = new RegistroSeguridad();
+                    RegistroSeguridad registroSeguridad = new RegistroSeguridad();
                     // The operation text and risk level are set before AgregarRegistro, which
                     // takes them from Variables.
                     Variables.Operacion = "Saldo de factura realizado";
                     Variables.Riesgo = 'A';
-                    RegE1.AgregarRegistro();
+                    registroSeguridad.AgregarRegistro();
 
                     CnBD.Close();
                 }
@@ -488,7 +489,7 @@ namespace telrero.subCtasCtes
                 MensajeDialog.Show(fragmentTransaction, "dialog fragment");
             }
 
-            // Dismiss runs both after success and after an error caught below. The flags then tell
+            // Dismiss runs both after success and after an error caught above. The flags then tell
             // the calling screen which view to refresh.
             Dismiss();
 
