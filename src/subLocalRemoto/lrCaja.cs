@@ -60,8 +60,8 @@ namespace telrero.subLocalRemoto
             lblFechaHasta= FindViewById<TextView>(Resource.Id.lblFechaHasta);
             lblFechaHasta.Click += LblFechaHasta_Click;
 
-            lblFechaDesde.Text = (DateTime.Now).ToString("dd/MM/yyyy");
-            lblFechaHasta.Text = (DateTime.Now).ToString("dd/MM/yyyy");
+            lblFechaDesde.Text = DateTime.Now.ToString("dd/MM/yyyy");
+            lblFechaHasta.Text = DateTime.Now.ToString("dd/MM/yyyy");
 
             lblHoraINicial = FindViewById<TextView>(Resource.Id.lblHoraINicial);
             lblHoraINicial.Click += LblHoraINicial_Click;
@@ -96,7 +96,7 @@ namespace telrero.subLocalRemoto
 
 
 
-            using (SqlConnection cnnActiva = new SqlConnection($"{conexion.cnnUsuariosActiva}"))
+            using (SqlConnection cnnActiva = new SqlConnection(conexion.cnnUsuariosActiva))
             {
                 try
                 {
@@ -242,7 +242,7 @@ namespace telrero.subLocalRemoto
 
             // The position indexes list, which holds the user names in the same order as the user
             // spinner adapter.
-            sUsuario = list.ElementAt(e.Position).ToString();
+            sUsuario = list.ElementAt(e.Position);
             if (chbTurno.Checked)
             {
                 cargarTurnos();
@@ -264,7 +264,7 @@ namespace telrero.subLocalRemoto
             // SinTurnos is reset before the query, so a failed connection or an empty result both
             // leave it true and block the search.
             SinTurnos = true;
-            using (SqlConnection cnnActiva = new SqlConnection($"{conexion.cnnBaseActiva}"))
+            using (SqlConnection cnnActiva = new SqlConnection(conexion.cnnBaseActiva))
             {
                 try
                 {
@@ -381,13 +381,11 @@ namespace telrero.subLocalRemoto
                    
                     // OnCreateDialog runs through the managed ShowDialog mechanism, which reuses
                     // the dialog: OnPrepareDialog sets the tapped label's values each time.
-                    DatePickerDialog DatePickerDialog = new DatePickerDialog(this, this, Año, Mes, Dia);
-                    return DatePickerDialog;
+                    return new DatePickerDialog(this, this, Año, Mes, Dia);
                 case TIME_DIALOG:
 
 
-                    TimePickerDialog TimePickerDialog = new TimePickerDialog(this, this, Hora, Minutos, true);
-                    return TimePickerDialog;
+                    return new TimePickerDialog(this, this, Hora, Minutos, true);
                 default:
                     return null;
             }
@@ -433,11 +431,11 @@ namespace telrero.subLocalRemoto
                 { 
                     // The picked day, month and year are written as dd/MM/yyyy whatever order the
                     // device's culture reads. For example, 5, 3 and 2024 give 05/03/2024.
-                    lblFechaDesde.Text = Convert.ToString(new DateTime(Año, Mes, Dia).ToString("dd/MM/yyyy"));
+                    lblFechaDesde.Text = new DateTime(Año, Mes, Dia).ToString("dd/MM/yyyy");
                 }
                 else
                 {
-                    lblFechaHasta.Text = Convert.ToString(new DateTime(Año, Mes, Dia).ToString("dd/MM/yyyy"));
+                    lblFechaHasta.Text = new DateTime(Año, Mes, Dia).ToString("dd/MM/yyyy");
                 }
 
           
@@ -455,11 +453,11 @@ namespace telrero.subLocalRemoto
             {
                 // Hours are written without padding and minutes with two digits, so 9 and 5 give
                 // 9:05. The click handlers split on ':' to read this back.
-                lblHoraINicial.Text = Convert.ToString(Hora.ToString()+":"+Minutos.ToString("D2"));
+                lblHoraINicial.Text = Hora.ToString()+":"+Minutos.ToString("D2");
             }
             else
             {
-                lblHoraFinal.Text = Convert.ToString(Hora.ToString() + ":" + Minutos.ToString("D2"));
+                lblHoraFinal.Text = Hora.ToString() + ":" + Minutos.ToString("D2");
             }
 
         }
