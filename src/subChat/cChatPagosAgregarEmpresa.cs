@@ -174,16 +174,16 @@ namespace telrero.subChat
                 return;
             }
 
-            string q = bEscritorio.servicio.AgregarCliente(txtCuitEmpresaAlta.Text + "#" + IdLINK.ToString() + "#" + txtMes.Text + "#" + txtAño.Text);
-            if (q == "1")
+            string sRespuesta = bEscritorio.servicio.AgregarCliente(txtCuitEmpresaAlta.Text + "#" + IdLINK.ToString() + "#" + txtMes.Text + "#" + txtAño.Text);
+            if (sRespuesta == "1")
             {
                 cChatPagos.sMontoPagando = System.Convert.ToString(dMonto);
                 btnAgregarEmpresa.Enabled = false;
                 Mensaje.sTipoMensaje = System.Convert.ToString(Mensaje.Icono.INFO);
                 Mensaje.sTitulo = "Cliente agregado correctamente";
-                var t = FragmentManager.BeginTransaction();
-                var mens = new Mensaje();
-                mens.Show(t, "dialog fragment");
+                var jTransaccion = FragmentManager.BeginTransaction();
+                var jMensaje = new Mensaje();
+                jMensaje.Show(jTransaccion, "dialog fragment");
                 Mensaje.sMensaje = "";
 
             }
@@ -192,9 +192,9 @@ namespace telrero.subChat
             {
                 Mensaje.sTipoMensaje = System.Convert.ToString(Mensaje.Icono.ERROR);
                 Mensaje.sTitulo = "Error al agregar el cliente";
-                var t = FragmentManager.BeginTransaction();
-                var mens = new Mensaje();
-                mens.Show(t, "dialog fragment");
+                var jTransaccion = FragmentManager.BeginTransaction();
+                var jMensaje = new Mensaje();
+                jMensaje.Show(jTransaccion, "dialog fragment");
                 Mensaje.sMensaje = "";
             }
         }

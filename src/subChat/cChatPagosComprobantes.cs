@@ -43,7 +43,7 @@ namespace telrero.subChat
             // Create your application here
             SetContentView(Resource.Layout.cChatPagosComprobante);
             view = FindViewById<ImageView>(Resource.Id.img_view);
-            view.Touch += Img_test_Touch;
+            view.Touch += View_Touch;
 
             try
             {
@@ -71,39 +71,39 @@ namespace telrero.subChat
         }
 
 
-        float distance(MotionEvent eventA)
+        float distance(MotionEvent evento)
         {
-            float x = eventA.GetX(0) - eventA.GetX(1);
-            float y = eventA.GetY(0) - eventA.GetY(1);
+            float x = evento.GetX(0) - evento.GetX(1);
+            float y = evento.GetY(0) - evento.GetY(1);
 
             return (float)Math.Sqrt(x * x + y * y);
         }
 
-        private PointF middle(MotionEvent eventB)
+        private PointF middle(MotionEvent evento)
         {
-            float x = eventB.GetX(0) + eventB.GetX(1);
-            float y = eventB.GetY(0) + eventB.GetY(1);
+            float x = evento.GetX(0) + evento.GetX(1);
+            float y = evento.GetY(0) + evento.GetY(1);
             return new PointF(x / 2, y / 2);
         }
 
-        private void Img_test_Touch(object sender, View.TouchEventArgs eventC)
+        private void View_Touch(object sender, View.TouchEventArgs e)
         {
             ImageView view = sender as ImageView;
 
-            switch (eventC.Event.Action & eventC.Event.ActionMasked)
+            switch (e.Event.Action & e.Event.ActionMasked)
             {
                 case MotionEventActions.Down: //Touch down for CAMERA motion
                     savedMatrix.Set(matrix);
-                    start.Set(eventC.Event.GetX(), eventC.Event.GetY());
+                    start.Set(e.Event.GetX(), e.Event.GetY());
                     mode = DRAG;
-                    System.Console.WriteLine(mode.ToString() + "---" + eventC.Event.GetX().ToString());
+                    System.Console.WriteLine(mode.ToString() + "---" + e.Event.GetX().ToString());
                     break;
                 case MotionEventActions.PointerDown: //Second finger down for CAMERA motion
-                    oldDist = distance(eventC.Event);
+                    oldDist = distance(e.Event);
                     if (oldDist > 10f)
                     {
                         savedMatrix.Set(matrix);
-                        mid = middle(eventC.Event);
+                        mid = middle(e.Event);
                         mode = ZOOM;
                     }
                     System.Console.WriteLine(mode.ToString() + "---" + oldDist.ToString());
@@ -118,11 +118,11 @@ namespace telrero.subChat
                     {
                         matrix.Set(savedMatrix);
                         //move image to x , y axis
-                        matrix.PostTranslate(eventC.Event.GetX() - start.X, eventC.Event.GetY() - start.Y);
+                        matrix.PostTranslate(e.Event.GetX() - start.X, e.Event.GetY() - start.Y);
                     }
                     else if (mode == ZOOM)
                     {
-                        float newDist = distance(eventC.Event);
+                        float newDist = distance(e.Event);
                         if (newDist > 10f)
                         {
                             matrix.Set(savedMatrix);

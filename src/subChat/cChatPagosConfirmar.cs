@@ -91,16 +91,16 @@ namespace telrero.subChat
                 return;
             }
             lUltimoClick = SystemClock.ElapsedRealtime();
-            string q = "";
+            string sRespuesta = "";
             try
             {
-                q = bEscritorio.servicio.ConfirmarPago("0#"+ cChatDetalleEmpresa.CuitEmpresaSeleccionada + "#" + txtMes.Text);
+                sRespuesta = bEscritorio.servicio.ConfirmarPago("0#"+ cChatDetalleEmpresa.CuitEmpresaSeleccionada + "#" + txtMes.Text);
             }
             catch (Exception ex)
             {
                 ex.ToString();
             }
-            if (q == "1")
+            if (sRespuesta == "1")
             {
                 Mensaje.sTipoMensaje = System.Convert.ToString(Mensaje.Icono.INFO);
                 Mensaje.sTitulo = "Estado cambiado.";
@@ -130,16 +130,16 @@ namespace telrero.subChat
                 return;
             }
             lUltimoClick = SystemClock.ElapsedRealtime();
-            string q = "";
+            string sRespuesta = "";
             try
             {
-                q = bEscritorio.servicio.ConfirmarPago("2#" + cChatDetalleEmpresa.CuitEmpresaSeleccionada + "#" + txtMes.Text);
+                sRespuesta = bEscritorio.servicio.ConfirmarPago("2#" + cChatDetalleEmpresa.CuitEmpresaSeleccionada + "#" + txtMes.Text);
             }
             catch (Exception ex)
             {
                 ex.ToString();
             }
-            if (q == "1")
+            if (sRespuesta == "1")
             {
                 Mensaje.sTipoMensaje = System.Convert.ToString(Mensaje.Icono.INFO);
                 Mensaje.sTitulo = "Estado cambiado.";
@@ -169,16 +169,16 @@ namespace telrero.subChat
                 return;
             }
             lUltimoClick = SystemClock.ElapsedRealtime();
-            string q = "";
+            string sRespuesta = "";
             try
             {
-                q = bEscritorio.servicio.ConfirmarPago("1#" + cChatDetalleEmpresa.CuitEmpresaSeleccionada + "#" + txtMes.Text);
+                sRespuesta = bEscritorio.servicio.ConfirmarPago("1#" + cChatDetalleEmpresa.CuitEmpresaSeleccionada + "#" + txtMes.Text);
             }
             catch (Exception ex)
             {
                 ex.ToString();
             }
-            if (q == "1")
+            if (sRespuesta == "1")
             {
                 Mensaje.sTipoMensaje = System.Convert.ToString(Mensaje.Icono.INFO);
                 Mensaje.sTitulo = "Estado cambiado.";
