@@ -487,6 +487,7 @@ namespace telrero
             progressBar.Visibility = ViewStates.Visible;
 
             Variables.NombreServidor = txtIpServidor.Text.Trim();
+            Variables.ConexioLocalActiva = true;
             conexion.conexion();
 
             bFinPruebaRed = false;
@@ -508,7 +509,6 @@ namespace telrero
 
         private void BgwProbarRed_DoWork(object sender, DoWorkEventArgs e)
         {
-            Variables.ConexioLocalActiva = true;
             using (SqlConnection conexionEmpresa = new SqlConnection(conexion.cnnBaseActiva))
             {
                 try

@@ -45,8 +45,18 @@ namespace telrero.Tests
             cChatPagos.AgregarEmpresa = true;
             Abrir<cChatPagosAgregarEmpresa>();
             Assert.Equal(Cuit, Texto("txtCuitEmpresaAlta"));
+            // Sin mes el servicio no guarda nada y el alta se puede repetir.
+            Dispositivo.Escribir("txtMesAE", "");
+            Dispositivo.Tocar("btnAgregarEmpresa");
+            Assert.Equal("Error al agregar el cliente", Aviso());
+            Assert.Equal(0, EnMysql("CsAdmin", "SELECT cliente FROM botones").Rows.Count);
+            Dispositivo.Atras();
+            Dispositivo.Escribir("txtMesAE", "4");
+            Dispositivo.Escribir("txtAñoAE", "2027");
             Dispositivo.Tocar("btnAgregarEmpresa");
             Assert.Equal("Cliente agregado correctamente", Aviso());
+            var pago = EnMysql("CsAdmin", "SELECT Mes, Anio FROM Pagos").Rows[0];
+            Assert.Equal((4, 2027), ((int)pago[0], (int)pago[1]));
             Assert.False(Vista<Button>("btnAgregarEmpresa").Enabled);
             Assert.Equal(1500m, EnMysql("CsAdmin", "SELECT importe FROM botones WHERE cliente = @p0", Cuit).Rows[0][0]);
 

@@ -137,6 +137,12 @@ namespace telrero.Tests
             using (CarpinchoBD bd = new CarpinchoBD(""))
                 Assert.Equal("127.0.0.1", bd.GetConfiguracion("SELECT * FROM Configuracion")[0].IpServidor);
 
+            // Después de la conexión remota (escritorio remoto u "Obtener IP") se prueba igual el servidor escrito.
+            Dispositivo.Atras();
+            Variables.ConexioLocalActiva = false;
+            Dispositivo.Tocar("btnProbarRed");
+            Assert.Equal("Conexión exitosa.", Aviso());
+
             Dispositivo.Atras();
             Oficina("ObdaRo", "UPDATE CelularesApp SET Terminal = 0");
             Dispositivo.Tocar("btnProbarRed");

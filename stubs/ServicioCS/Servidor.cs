@@ -159,9 +159,10 @@ namespace ServicioCS
             string[] plan = Fila(cn, "SELECT Link, Monto FROM Link WHERE IdLink = @p0", int.Parse(datos[1]))?.Split('#');
             if (plan == null || Fila(cn, "SELECT cliente FROM botones WHERE cliente = @p0", datos[0]) != null) return "0";
             decimal monto = decimal.Parse(plan[1], System.Globalization.CultureInfo.InvariantCulture);
+            int mes = int.Parse(datos[2]), anio = int.Parse(datos[3]);
             Comando(cn, "INSERT INTO botones (cliente, linkpago, importe) VALUES (@p0, @p1, @p2)", datos[0], plan[0], monto).ExecuteNonQuery();
             Comando(cn, "INSERT INTO Pagos (Cliente, Mes, Anio, Importe, Estado) VALUES (@p0, @p1, @p2, @p3, 0)",
-                datos[0], int.Parse(datos[2]), int.Parse(datos[3]), monto).ExecuteNonQuery();
+                datos[0], mes, anio, monto).ExecuteNonQuery();
             return "1";
         }
 
